@@ -1,0 +1,44 @@
+using System;
+using MelviVan.Common.Exceptions;
+
+namespace MelviVan.WoWGuildRoster.Business.Exceptions
+{
+    #region Base Exception
+
+    public class RosterExceptions : LoggedException
+    {
+        public RosterExceptions(Exception e, string additionalInfo) : base(e, additionalInfo) { }
+        public RosterExceptions() { }
+    }
+
+    #endregion Base Exception
+
+    #region Roster Data Exceptions
+
+    /// <summary>
+    /// This exception indicates the row in the manager is invalid (should always exist) but it is not on the database
+    /// </summary>
+    public class RosterRowInvalid : RosterExceptions
+    {
+        public RosterRowInvalid(Exception e, int rosterID, string additionalInfo) : base (e, additionalInfo)
+        {
+            RosterID = rosterID;
+        }
+        public RosterRowInvalid(int rosterID) 
+        { 
+            RosterID = rosterID; 
+        }
+        public RosterRowInvalid(int rosterID, string additionalInfo): this(rosterID){ }
+
+        public override string Message 
+        {
+            get
+            {
+                return "Roster Error: Row passed to Runtime was not found in database (" + RosterID + ")"; 
+            }
+        }
+    }
+
+    #endregion Roster Data Exceptions
+
+}
