@@ -1,14 +1,12 @@
 using System;
-using MelviVan.Common.Exceptions;
 
 namespace MelviVan.WoWGuildRoster.Business.Exceptions
 {
     #region Base Exception
 
-    public class RosterExceptions : LoggedException
+    public partial class RosterExceptions : WoWGuildRosterException
     {
         public RosterExceptions(Exception e, string additionalInfo) : base(e, additionalInfo) { }
-        public RosterExceptions() { }
     }
 
     #endregion Base Exception

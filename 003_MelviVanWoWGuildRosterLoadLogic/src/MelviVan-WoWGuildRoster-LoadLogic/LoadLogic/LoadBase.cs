@@ -29,7 +29,7 @@ namespace MelviVan.WoWGuildRoster.Business
                 {
                     _dataLoad = new DataLoad();
                     _dataLoad.LoadTime_Started = DateTime.UtcNow;
-                    _dataLoad.LoadStatus_Enum = WGR_LoadStatus.Started;
+                    _dataLoad.LoadStatus_Enum = WGR_LoadStatus.LoadInProgress;
                 }
                 return _dataLoad;
             }
@@ -44,7 +44,7 @@ namespace MelviVan.WoWGuildRoster.Business
                 }
                 if (value.LoadStatus < 0)
                 {
-                    _dataLoad.LoadStatus_Enum = WGR_LoadStatus.Started;
+                    _dataLoad.LoadStatus_Enum = WGR_LoadStatus.LoadInProgress;
                 }
             }
         }

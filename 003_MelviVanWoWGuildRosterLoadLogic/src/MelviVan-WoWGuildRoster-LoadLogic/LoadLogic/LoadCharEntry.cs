@@ -20,7 +20,7 @@ namespace MelviVan.WoWGuildRoster.Business
         public LoadCharEntry()
         {
             this.Entry = new GuildEntry();
-            LoadEntry.LoadType_Enum = WGR_LoadTypes.LoadCharEntry;
+            LoadEntry.LoadType_Enum = WGR_LoadTypes.CharEntryLoad;
         }
 
         public LoadCharEntry(DataLoad existingDataLoad)
@@ -39,7 +39,7 @@ namespace MelviVan.WoWGuildRoster.Business
                 return;
             }
 
-            LoadEntry.LoadType_Enum = WGR_LoadTypes.LoadCharEntry;
+            LoadEntry.LoadType_Enum = WGR_LoadTypes.CharEntryLoad;
         }
 
         public LoadCharEntry(int charEntryID, DataLoad existingDataLoad)
@@ -53,7 +53,7 @@ namespace MelviVan.WoWGuildRoster.Business
                 return;
             }
 
-            LoadEntry.LoadType_Enum = WGR_LoadTypes.LoadCharEntry;
+            LoadEntry.LoadType_Enum = WGR_LoadTypes.CharEntryLoad;
 		}
 
         public LoadCharEntry(string charName, string serverName)
@@ -66,7 +66,7 @@ namespace MelviVan.WoWGuildRoster.Business
                 return;
             }
 
-            LoadEntry.LoadType_Enum = WGR_LoadTypes.LoadCharEntry;
+            LoadEntry.LoadType_Enum = WGR_LoadTypes.CharEntryLoad;
         }
 
         ~LoadCharEntry()

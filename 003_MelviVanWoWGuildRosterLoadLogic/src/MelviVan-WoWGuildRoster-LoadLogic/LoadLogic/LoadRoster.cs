@@ -21,7 +21,7 @@ namespace MelviVan.WoWGuildRoster.Business
         public LoadRoster()
         {
             this.Roster = new GuildRoster();
-            LoadEntry.LoadType_Enum = WGR_LoadTypes.LoadRoster;
+            LoadEntry.LoadType_Enum = WGR_LoadTypes.RosterLoad;
         }
 
         public LoadRoster(int rosterID)
@@ -35,13 +35,13 @@ namespace MelviVan.WoWGuildRoster.Business
             }
 
             LoadEntry.Roster_ID = this.RosterID;
-            LoadEntry.LoadType_Enum = WGR_LoadTypes.LoadRoster;
+            LoadEntry.LoadType_Enum = WGR_LoadTypes.RosterLoad;
         }
 
         ~LoadRoster()
         {
             LoadEntry.LoadTime_Ended = DateTime.UtcNow;
-            LoadEntry.LoadStatus_Enum = WGR_LoadStatus.Complete;
+            LoadEntry.LoadStatus_Enum = WGR_LoadStatus.LoadedSuccessfully;
             if (LoadEntry.Load_ID > 0)
             {
                 GuildRosterController.UpdateDataLoad(this.LoadEntry);

@@ -1,6 +1,5 @@
 using System;
 using MelviVan.WoWGuildRoster.Data;
-using MelviVan.Common.Exceptions;
 using System.Security.Permissions;
 
 namespace MelviVan.WoWGuildRoster.Business.Exceptions {
@@ -190,7 +189,7 @@ namespace MelviVan.WoWGuildRoster.Business.Exceptions {
 	}
 #region Abstract Exceptions
 
-	public abstract class RosterExceptions : WoWGuildRosterException {
+	public abstract partial class RosterExceptions : WoWGuildRosterException {
 		protected const string MessagePrefix = "Roster Error: ";
 		#region Constructors
 

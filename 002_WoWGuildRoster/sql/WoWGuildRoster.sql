@@ -1,0 +1,1 @@
+-- IXNELIO WoW Guild Roster: the module's tables and stored procedures, for MariaDB
