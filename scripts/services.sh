@@ -42,11 +42,72 @@ wgr_start_db() {
 CONFIG
 }
 
+# Assembles the stand-in DNN site in $WGR_RUN/site: the host at its root, the module's web files and overlib
+# under DesktopModules/IXNELIO-WoWGuildRoster, the built assemblies in bin/
+wgr_assemble_site() {
+    WGR_SITE="$WGR_RUN/site"
+    local module="$WGR_SITE/DesktopModules/IXNELIO-WoWGuildRoster"
+    rm -rf "$WGR_SITE" && mkdir -p "$module" "$WGR_SITE/bin"
+    cp -r "$WGR_ROOT/stubs/dnn-host/." "$WGR_SITE/"
+    find "$WGR_ROOT/004_UI" \( -name '*.ascx' -o -name '*.asmx' -o -name '*.dnn' \) -not -path '*/obj/*' -not -path '*/bin/*' \
+        -exec cp {} "$module/" \;
+    [ -f "$WGR_ROOT/stubs/overlib.js" ] && cp "$WGR_ROOT/stubs/overlib.js" "$module/"
+    cp "$WGR_ROOT"/004_UI/bin/Debug/net48/*.dll "$WGR_SITE/bin/"
+    cp "$WGR_RUN/wgr.db.config" "$WGR_SITE/"
+}
+
+# Serves the assembled site: fastcgi-mono-server4 behind nginx, both on 127.0.0.1
+wgr_start_site() {
+    WGR_FCGI_PORT="$(wgr_free_port)"
+    WGR_WEB_PORT="$(wgr_free_port)"
+    mkdir -p "$WGR_RUN/nginx/tmp"
+    fastcgi-mono-server4 /applications=/:"$WGR_SITE" /socket=tcp:127.0.0.1:"$WGR_FCGI_PORT" \
+        >"$WGR_RUN/fastcgi.log" 2>&1 &
+    WGR_FCGI_PID=$!
+    cat > "$WGR_RUN/nginx/nginx.conf" <<CONF
+daemon off;
+pid $WGR_RUN/nginx/nginx.pid;
+error_log $WGR_RUN/nginx/error.log;
+events { }
+http {
+    access_log $WGR_RUN/nginx/access.log;
+    client_body_temp_path $WGR_RUN/nginx/tmp/body;
+    fastcgi_temp_path $WGR_RUN/nginx/tmp/fastcgi;
+    proxy_temp_path $WGR_RUN/nginx/tmp/proxy;
+    uwsgi_temp_path $WGR_RUN/nginx/tmp/uwsgi;
+    scgi_temp_path $WGR_RUN/nginx/tmp/scgi;
+    server {
+        listen 127.0.0.1:$WGR_WEB_PORT;
+        root $WGR_SITE;
+        index Default.aspx;
+        # Mono renders the ~ of a ScriptReference added in code literally
+        location /~/ { rewrite ^/~/(.*)\$ /\$1 last; }
+        location / {
+            fastcgi_pass 127.0.0.1:$WGR_FCGI_PORT;
+            include /etc/nginx/fastcgi_params;
+            fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+            fastcgi_param PATH_INFO "";
+        }
+    }
+}
+CONF
+    nginx -c "$WGR_RUN/nginx/nginx.conf" -p "$WGR_RUN/nginx" >"$WGR_RUN/nginx/stderr.log" 2>&1 &
+    WGR_NGINX_PID=$!
+    WGR_URL="http://127.0.0.1:$WGR_WEB_PORT/"
+    # The first request compiles the site's pages
+    for _ in $(seq 1 120); do
+        curl -s -o /dev/null -m 60 "${WGR_URL}Default.aspx" && break
+        sleep 0.5
+    done
+}
+
 wgr_stop() {
-    [ -n "${WGR_DB_PID:-}" ] && kill "$WGR_DB_PID" 2>/dev/null && wait "$WGR_DB_PID" 2>/dev/null
-    WGR_DB_PID=""
+    for pid in ${WGR_NGINX_PID:-} ${WGR_FCGI_PID:-} ${WGR_DB_PID:-}; do
+        kill "$pid" 2>/dev/null && wait "$pid" 2>/dev/null
+    done
+    WGR_NGINX_PID="" WGR_FCGI_PID="" WGR_DB_PID=""
     [ -n "${WGR_RUN_TEMP:-}" ] && rm -rf "$WGR_RUN"
 }
 
 # The module's install SQL, then the host's
-WGR_SQL_FILES="002_WoWGuildRoster/sql/WoWGuildRoster.sql"
+WGR_SQL_FILES="002_WoWGuildRoster/sql/WoWGuildRoster.sql stubs/dnn-host/App_Data/host.sql"

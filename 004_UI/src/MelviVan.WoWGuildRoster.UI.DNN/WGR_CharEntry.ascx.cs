@@ -978,13 +978,13 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 
 		protected void LoadData_CharInfo(ref WGR.GuildEntry charEntry)
 		{
-			this.lblProf_TalentSpec1.Text = charEntry.Char_Spec1_PrimaryTree;
-			this.hlProf_TalentNumb1.Text = charEntry.CharInfo_Spec1Numbers;
+			this.lblProf_TalentSpec1.Text = charEntry.Char_Spec;
+			this.hlProf_TalentNumb1.Text = charEntry.CharInfo_SpecNumbers;
 			this.hlProf_TalentNumb1.NavigateUrl = charEntry.ArmoryLink_Talents;
 			this.hlProf_TalentNumb1.Target = "ArmoryInfo";
-			if (charEntry.CharInfo_Spec1_TopTree > 0)
+			if (charEntry.Char_Spec_Num > 0)
 			{
-				imgSpec1Image.ImageUrl = "images/IconSmall_" + charEntry.Char_Class.ToLower() + "-" + charEntry.CharInfo_Spec1_TopTree.ToString() + ".png";
+				imgSpec1Image.ImageUrl = "images/IconSmall_" + charEntry.Char_Class.ToLower() + "-" + charEntry.Char_Spec_Num.ToString() + ".png";
 			}
 			else
 			{
@@ -1702,7 +1702,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 
 			WGR.GuildEntry thisEntry = GuildRosterController.GetCharEntry(charId);
 
-			thisEntry.LoadStatus_Enum = WGR.WGR_LoadStatus.LoadOnDemand;
+			thisEntry.LoadStatus_Enum = WGR.WGR_LoadStatus.ReloadRequired;
 			GuildRosterController.UpdateCharEntry(thisEntry);
 
 			Response.Redirect(Request.Url.ToString(), true);

@@ -17,7 +17,6 @@ using DotNetNuke.Security;
 using DotNetNuke.Security.Roles;
 using DotNetNuke.Services.Localization;
 using DotNetNuke.Framework;
-using DotNetNuke.Services.FileSystem;
 
 namespace MelviVan.WoWGuildRoster.UI.DNN {
 	public partial class WGR_CharList :PortalModuleBase {

@@ -50,7 +50,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                 {
                     switch (stat.Stat_Type_Enum)
                     {
-                        case WarcraftStatTypes.Char_Stat_BaseStat:
+                        case WarcraftStatTypes.Ability:
                              switch (stat.Stat_Entry)
                              {
                                  case "Agility":     lblVal_bAgi.Text = stat.Stat_Value_int.ToString(); break;
@@ -63,7 +63,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                              }
                             break;
 
-                        case WarcraftStatTypes.Char_Stat_Melee:
+                        case WarcraftStatTypes.MeleeSkill:
                             switch (stat.Stat_Group)
                             {
                                 case "AttackPower": if (stat.Stat_Entry == "Base")
@@ -86,7 +86,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                             }
                             break;
 
-                        case WarcraftStatTypes.Char_Stat_Ranged:
+                        case WarcraftStatTypes.RangedSkill:
                              switch (stat.Stat_Group)
                              {
                                  case "AttackPower": if (stat.Stat_Entry == "Base")
@@ -110,7 +110,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                              }
                             break;
 
-                        case WarcraftStatTypes.Char_Stat_Spell:
+                        case WarcraftStatTypes.SpellSkill:
                             switch (stat.Stat_Group)
                             {
                                 case "HealingBonus":    if (stat.Stat_Entry == "HealingBonus")
@@ -128,7 +128,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                             }
                             break;
 
-                        case WarcraftStatTypes.Char_Stat_Def:
+                        case WarcraftStatTypes.DefenseSkill:
                              switch (stat.Stat_Group)
                              {
                                  case "Armor":      if (stat.Stat_Entry == "Base")

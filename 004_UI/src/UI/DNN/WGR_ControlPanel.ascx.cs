@@ -14,7 +14,6 @@ using DotNetNuke.Entities.Modules;
 using DotNetNuke.Common.Utilities;
 using DotNetNuke.Entities.Users;
 using DotNetNuke.Framework;
-using DotNetNuke.Security.Membership;
 using DotNetNuke.Security.Roles;
 using DotNetNuke.Services.Exceptions;
 using DotNetNuke.Services.Localization;
@@ -236,8 +235,8 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
         {
             this.drpRegionName.Items.Clear();
 
-            System.Web.UI.WebControls.ListItem li_US = new System.Web.UI.WebControls.ListItem("United States", WGRConstants.WowRegion_String(WarcraftRegions.US));
-            System.Web.UI.WebControls.ListItem li_EU = new System.Web.UI.WebControls.ListItem("Europe", WGRConstants.WowRegion_String(WarcraftRegions.EU));
+            System.Web.UI.WebControls.ListItem li_US = new System.Web.UI.WebControls.ListItem("United States", WGRConstants.WowRegion_String(WarcraftRegions.RegionUS));
+            System.Web.UI.WebControls.ListItem li_EU = new System.Web.UI.WebControls.ListItem("Europe", WGRConstants.WowRegion_String(WarcraftRegions.RegionEurope));
             
             this.drpRegionName.Items.Add(li_US);
             this.drpRegionName.Items.Add(li_EU);

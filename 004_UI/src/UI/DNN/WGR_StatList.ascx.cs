@@ -12,11 +12,9 @@ using DotNetNuke.Entities.Modules;
 using DotNetNuke.Common.Utilities;
 using DotNetNuke.Entities.Users;
 using DotNetNuke.Framework;
-using DotNetNuke.Security.Membership;
 using DotNetNuke.Security.Roles;
 using DotNetNuke.Services.Exceptions;
 using DotNetNuke.Services.Localization;
-using DotNetNuke.UI.WebControls;
 
 namespace MelviVan.WoWGuildRoster.UI.DNN
 {

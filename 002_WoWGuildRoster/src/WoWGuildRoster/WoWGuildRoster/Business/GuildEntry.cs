@@ -235,6 +235,29 @@ namespace MelviVan.WoWGuildRoster.Business
             set { _prof2Num = value; }
         }
 
+        private int _specActive; // Active talent specialization: 1 or 2
+        public int Char_Spec_Active
+        {
+            get { return _specActive; }
+            set { _specActive = value; }
+        }
+
+        private string _spec2PrimaryTree; // Second talent specialization's primary tree
+        public string Char_Spec2_PrimaryTree
+        {
+            get { return _spec2PrimaryTree; }
+            set { _spec2PrimaryTree = value; }
+        }
+
+        private int _spec2TopTree; // Second talent specialization's top tree, numbered as Char_Spec_Num
+        public int CharInfo_Spec2_TopTree
+        {
+            get { return _spec2TopTree; }
+            set { _spec2TopTree = value; }
+        }
+
+        private int _spec2Tree1Level, _spec2Tree2Level, _spec2Tree3Level; // Second talent specialization's tree levels
+
 		#endregion Parameter Accessor Stubs
 
         /// <summary>
@@ -411,6 +434,15 @@ namespace MelviVan.WoWGuildRoster.Business
 			get { return Char_Spec1_Level.ToString() + "/" + Char_Spec2_Level.ToString() + "/" + Char_Spec3_Level.ToString(); }
 		}
 
+		// Computed second talent specialization with just z/y/x numbers.
+		public string CharInfo_Spec2Numbers {
+			get { return _spec2Tree1Level.ToString() + "/" + _spec2Tree2Level.ToString() + "/" + _spec2Tree3Level.ToString(); }
+		}
+		// Top talent tree of the active talent specialization.
+		public int CharInfo_ActiveSpec_TopTree {
+			get { return (Char_Spec_Active == 2) ? CharInfo_Spec2_TopTree : Char_Spec_Num; }
+		}
+
 		/// <summary>
 		/// Last login by day - for guilds' activity tracking.
 		/// </summary>
@@ -539,6 +571,17 @@ namespace MelviVan.WoWGuildRoster.Business
 				if (Char_ID >= 0) {
 					return GuildRosterController.GetCharEntryStats_ByCharAndType(
 							Char_ID, WarcraftStatTypes.Ability);
+				} else {
+					return new List<GuildEntryStat>();
+				}
+			}
+		}
+		public List<GuildEntryStat> ArenaTeamInfo
+		{
+			get {
+				if (Char_ID >= 0) {
+					return GuildRosterController.GetCharEntryStats_ByCharAndType(
+							Char_ID, WarcraftStatTypes.ArenaTeamInfo);
 				} else {
 					return new List<GuildEntryStat>();
 				}
@@ -1038,6 +1081,10 @@ namespace MelviVan.WoWGuildRoster.Business
 			Char_Spec2_Level = -1;
 			Char_Spec3 = "";
 			Char_Spec3_Level = -1;
+			Char_Spec_Active = 1;
+			Char_Spec2_PrimaryTree = "";
+			CharInfo_Spec2_TopTree = -1;
+			_spec2Tree1Level = _spec2Tree2Level = _spec2Tree3Level = -1;
 			Char_Prof1 = "";
 			Char_Prof1_Level = -1;
 			Char_Prof2 = "";
@@ -1098,6 +1145,12 @@ namespace MelviVan.WoWGuildRoster.Business
             Char_Spec2_Level = SqlDataUtils.RetrieveDbInt(rosterSrc["char_spec2_level"]);
             Char_Spec3 = SqlDataUtils.RetrieveDbString(rosterSrc["char_spec3"]);
             Char_Spec3_Level = SqlDataUtils.RetrieveDbInt(rosterSrc["char_spec3_level"]);
+            Char_Spec_Active = SqlDataUtils.RetrieveDbInt(rosterSrc["char_spec_active"]);
+            Char_Spec2_PrimaryTree = SqlDataUtils.RetrieveDbString(rosterSrc["char_spec2_primary_tree"]);
+            CharInfo_Spec2_TopTree = SqlDataUtils.RetrieveDbInt(rosterSrc["char_spec2_top_tree"]);
+            _spec2Tree1Level = SqlDataUtils.RetrieveDbInt(rosterSrc["char_spec2_tree1_level"]);
+            _spec2Tree2Level = SqlDataUtils.RetrieveDbInt(rosterSrc["char_spec2_tree2_level"]);
+            _spec2Tree3Level = SqlDataUtils.RetrieveDbInt(rosterSrc["char_spec2_tree3_level"]);
             Char_Prof1 = SqlDataUtils.RetrieveDbString(rosterSrc["char_prof1"]);
             Char_Prof1_Level = SqlDataUtils.RetrieveDbInt(rosterSrc["char_prof1_level"]);
             Char_Prof2 = SqlDataUtils.RetrieveDbString(rosterSrc["char_prof2"]);

@@ -30,9 +30,11 @@ namespace MelviVan.WoWGuildRoster.Data
 		}
 
 		// create the SQL provider object
+		// (or the host's provider, when the config names its type under WGR_DataProvider)
 		protected static void CreateProvider() 
         {
-            objProvider = new SqlDataProvider();
+            Type providerType = Type.GetType(System.Configuration.ConfigurationManager.AppSettings["WGR_DataProvider"] ?? "");
+            objProvider = (providerType == null) ? new SqlDataProvider() : (DataProvider)Activator.CreateInstance(providerType);
 		}
 		
 		///<summary>

@@ -286,6 +286,85 @@ namespace MelviVan.WoWGuildRoster.Business
         }
         #endregion
 
+        #region Class Roles
+        // Talent trees are numbered as in GuildEntry.AssignSpec; 0 or less is a full hybrid or unspecced character
+        public static bool ShowMeleeStats(string charClass, int topTree)
+        {
+            switch (charClass.ToLower())
+            {
+                case "deathknight":
+                case "rogue":
+                case "warrior":
+                    return true;
+                case "druid":
+                case "shaman":
+                    return topTree <= 0 || topTree == 2;    // Feral Combat, Enhancement
+                case "paladin":
+                    return topTree != 1;                    // Protection, Retribution
+                case "hunter":
+                case "mage":
+                case "priest":
+                case "warlock":
+                    return false;
+                default:
+                    return true;
+            }
+        }
+        public static bool ShowSpellStats(string charClass, int topTree)
+        {
+            switch (charClass.ToLower())
+            {
+                case "mage":
+                case "priest":
+                case "warlock":
+                    return true;
+                case "druid":
+                case "shaman":
+                    return topTree != 2;                    // Balance, Elemental Combat, Restoration
+                case "paladin":
+                    return topTree <= 0 || topTree == 1;    // Holy
+                case "deathknight":
+                case "hunter":
+                case "rogue":
+                case "warrior":
+                    return false;
+                default:
+                    return true;
+            }
+        }
+        public static SpellTypes ShowSpellPowerIcon(string charClass, int topTree)
+        {
+            switch (charClass.ToLower() + "-" + topTree.ToString())
+            {
+                case "mage-1":
+                    return SpellTypes.Arcane;
+                case "mage-2":
+                case "warlock-3":
+                    return SpellTypes.Fire;
+                case "mage-3":
+                    return SpellTypes.Frost;
+                case "druid-3":
+                case "paladin-1":
+                case "priest-1":
+                case "priest-2":
+                case "shaman-3":
+                    return SpellTypes.Healing;
+                case "paladin-2":
+                case "paladin-3":
+                    return SpellTypes.Holy;
+                case "shaman-1":
+                case "shaman-2":
+                    return SpellTypes.Nature;
+                case "priest-3":
+                case "warlock-1":
+                    return SpellTypes.Shadow;
+                default:
+                    // No single school (Balance, Demonology) or no spell power: show them all
+                    return SpellTypes.Uninitialized;
+            }
+        }
+        #endregion
+
         #region URL Style
         public static string ArmoryURL_CharInfo(WarcraftRegions wowRegion, string charName, string serverName)
         {

@@ -10,7 +10,6 @@ using DotNetNuke.Entities.Modules;
 using DotNetNuke.Security;
 using DotNetNuke.Services.Exceptions;
 using MelviVan.WoWGuildRoster.Business;
-using MelviVan.WoWGuildRoster.LoadLogic;
 
 namespace MelviVan.WoWGuildRoster.UI.DNN
 {
@@ -174,7 +173,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                         list = DnnGuildRosterController.GetEntryStatsLIs_ByStatEntryAndType(this.ParentModuleID, this.ParentPortalID, this.Title, WarcraftStatTypes.Reputation, this.ShowMainsOnly);
                         break;
                     case RosterLoadType.LoadGuildRank:
-                        list = DnnGuildRosterController.GetEntryStatsLIs_ByGuildRank(this.ParentModuleID, this.ParentPortalID, int.Parse(this.Title), this.ShowMainsOnly);
+                        list = DnnGuildRosterController.DbProvider.GetEntryStatsLIs_ByGuildRank(this.ParentModuleID, int.Parse(this.Title), this.ShowMainsOnly);
                         this.imgSectionImage.Visible = false;
                         this.lblSectionTitle.Visible = false;
                         this.lblSectionSep.Visible = false;
