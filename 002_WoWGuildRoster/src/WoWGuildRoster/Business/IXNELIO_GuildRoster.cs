@@ -319,6 +319,12 @@ namespace MelviVan.WoWGuildRoster.Business
             GuildRosterController.DB_ClearLocalData();
         }
 
+        public static void ProcessGuildEntries_MarkForReload(int rosterID)
+        {
+            GuildRosterController.DbProvider.ProcessGuildEntries_MarkForReload(rosterID);
+            GuildRosterController.DB_ClearLocalData();
+        }
+
 
 
         protected static List<GuildEntry> Helper_ProcessCharEntrys(DataRow[] CharEntries)

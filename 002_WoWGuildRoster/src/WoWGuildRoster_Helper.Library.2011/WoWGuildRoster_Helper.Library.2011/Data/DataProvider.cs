@@ -66,6 +66,7 @@ namespace MelviVan.WoWGuildRoster.Data
         public abstract void ProcessGuildEntries_MarkRosterUnprocessed(int RosterID);
         public abstract void ProcessGuildEntries_MarkPriorUnprocessed(int RosterID, DateTime LoadTimeStart);
         public abstract void ProcessGuildEntries_MarkPriorUnprocessed(int RosterID, int LoadID);
+        public abstract void ProcessGuildEntries_MarkForReload(int RosterID);
 
         public abstract System.Collections.Generic.List<GuildEntry> GetCharEntries();
         public abstract System.Collections.Generic.List<GuildEntry> GetCharEntries(int RosterID);

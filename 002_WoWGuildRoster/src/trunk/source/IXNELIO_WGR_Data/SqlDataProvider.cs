@@ -647,6 +647,31 @@ namespace MelviVan.WoWGuildRoster.Data
         }
 
         /// <summary>
+        /// Marks all entries of the roster in the CharEntry table as ReloadRequired
+        /// </summary>
+        /// <param name="RosterID"></param>
+        /// <returns>void</returns>
+        public override void ProcessGuildEntries_MarkForReload(int RosterID)
+        {
+            try
+            {
+                if (ConnectionString == null)
+                {
+                    throw new NoConnectStringValueSpecified();
+                }
+                
+                int iResult = SqlHelper.ExecuteNonQuery(ConnectionString,
+                    DatabaseOwner + ObjectQualifier + "IXNELIO_WGR_ProcessCharEntries_MarkForReload",
+                    RosterID);
+            }
+            catch (Exception ex)
+            {
+                GuildRosterError GuildErr = new GuildRosterError(ex, -1, RosterID, "MelviVan.WoWGuildRoster.Data.SqlDataProvider.ProcessGuildEntries_MarkForReload(" + RosterID + ")");
+                GuildErr.WriteExceptionToDB();
+            }
+        }
+
+        /// <summary>
         /// Retrieves only current guild character entries (from each unique roster) from the data layer
         /// </summary>
         /// <returns>Returns a list of GuildEntry objects</returns>
@@ -795,7 +820,7 @@ namespace MelviVan.WoWGuildRoster.Data
         /// <returns>Returns a list of GuildEntry objects</returns>
         public override List<GuildEntry> GetCharEntries(int RosterID)
         {
-            return GetCharEntries (RosterID, 99, 1);
+            return GetCharEntries (RosterID, 1, 99);
         }
 
 
