@@ -110,4 +110,4 @@ wgr_stop() {
 }
 
 # The module's install SQL, then the host's
-WGR_SQL_FILES="002_WoWGuildRoster/sql/WoWGuildRoster.sql stubs/dnn-host/App_Data/host.sql"
+WGR_SQL_FILES="002_WoWGuildRoster/sql/WoWGuildRoster.sql 004_UI/sql/WoWGuildRoster.DNN.sql stubs/dnn-host/App_Data/host.sql"

@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Builds everything, starts the private database, runs the tests, stops what it started.
+# Builds everything, starts the private database and the stand-in site, runs the tests, stops what it started.
 # Ends with the line "N passed, N failed".
 set -uo pipefail
 source "$(dirname "$0")/services.sh"
@@ -7,7 +7,11 @@ trap wgr_stop EXIT
 cd "$WGR_ROOT"
 dotnet build WoWGuildRoster.sln -nologo -v q || exit 1
 wgr_start_db || exit 1
-cp "$WGR_RUN/wgr.db.config" tests/bin/Debug/net48/
+wgr_assemble_site
+wgr_start_site
+# The tests' settings, beside the test assembly: the database's, and the site's URL
+sed "s#</appSettings>#  <add key=\"WGR_SiteUrl\" value=\"$WGR_URL\" />\n</appSettings>#" "$WGR_RUN/wgr.db.config" \
+    > tests/bin/Debug/net48/wgr.db.config
 dotnet test WoWGuildRoster.sln --no-build -nologo 2>&1 | tee "$WGR_RUN/test.log"
 status=${PIPESTATUS[0]}
 summary=$(grep -E "Failed: +[0-9]+, Passed: +[0-9]+" "$WGR_RUN/test.log" | tail -1)

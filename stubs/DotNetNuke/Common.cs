@@ -53,7 +53,7 @@ namespace DotNetNuke.Services.Localization
 {
     public class Localization
     {
-        public const string SharedResourceFile = "~/App_GlobalResources/SharedResources.resx";
+        public const string SharedResourceFile = "~/App_Data/SharedResources.resx";
 
         /// <summary>Reads the key's text from the site's shared resource file</summary>
         public static string GetString(string key)
