@@ -75,7 +75,17 @@
                 container.Controls.Add(new LiteralControl("<div class=\"NormalRed\">No module control is registered under the key '" + HttpUtility.HtmlEncode(controlKey) + "'.</div>"));
                 continue;
             }
-            PortalModuleBase moduleControl = (PortalModuleBase)LoadControl("~/" + control.SelectSingleNode("controlSrc").InnerText);
+            PortalModuleBase moduleControl;
+            try
+            {
+                moduleControl = (PortalModuleBase)LoadControl("~/" + control.SelectSingleNode("controlSrc").InnerText);
+            }
+            catch (Exception exc)
+            {
+                // As DNN does, a module that fails to load shows its error in its place
+                DotNetNuke.Services.Exceptions.Exceptions.ProcessModuleLoadException(container, exc);
+                continue;
+            }
             moduleControl.ID = "ctr" + module.ModuleID;
             moduleControl.ModuleConfiguration = module;
             container.Controls.Add(moduleControl);

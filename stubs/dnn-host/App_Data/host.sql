@@ -119,7 +119,8 @@ INSERT INTO Users VALUES
 INSERT INTO UserRoles VALUES (1, 0), (1, 1), (2, 1), (2, 2), (3, 1), (3, 3);
 INSERT INTO Tabs VALUES (1, 0, 'Guild Roster');
 INSERT INTO TabModules VALUES (1, 1, 1, 0, 'Guild Roster', 1), (2, 1, 2, 0, 'Guild Roster by Level', 2);
-INSERT INTO TabModuleSettings VALUES (1, 'OfficerRoles', '2'), (1, 'MemberRoles', '3'), (2, 'OfficerRoles', '2'), (2, 'MemberRoles', '3');
+INSERT INTO TabModuleSettings VALUES (1, 'OfficerRoles', '2'), (1, 'MemberRoles', '3'), (2, 'OfficerRoles', '2'), (2, 'MemberRoles', '3'),
+    (2, 'RosterDisplayType', 'GuildByLevelAll');
 
 -- Seed of the module's data on the stand-in site: one roster with its characters (mains and alts), their
 -- professions and stats, linked to both module instances; the member owns Brightwater and its alt
