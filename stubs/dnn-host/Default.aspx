@@ -75,6 +75,12 @@
                 container.Controls.Add(new LiteralControl("<div class=\"NormalRed\">No module control is registered under the key '" + HttpUtility.HtmlEncode(controlKey) + "'.</div>"));
                 continue;
             }
+            if (control.SelectSingleNode("controlType").InnerText == "Edit" && !isAdmin)
+            {
+                // As DNN does, only who may edit the module gets its edit controls
+                container.Controls.Add(new LiteralControl("<div class=\"NormalRed\">Access denied: you may not edit this module.</div>"));
+                continue;
+            }
             PortalModuleBase moduleControl;
             try
             {
