@@ -99,7 +99,7 @@ namespace MelviVan.WoWGuildRoster.Tests
                 if (!a.ContainsKey("name") || type == "submit" || type == "button" || type == "image"
                     || ((type == "checkbox" || type == "radio") && !a.ContainsKey("checked")))
                     continue;
-                fields[a["name"]] = a.ContainsKey("value") ? a["value"] : "on";
+                fields[a["name"]] = a.ContainsKey("value") ? a["value"] : (type == "checkbox" || type == "radio" ? "on" : "");
             }
             foreach (Match select in Regex.Matches(Html, "<select([^>]*)>(.*?)</select>", RegexOptions.Singleline))
             {
