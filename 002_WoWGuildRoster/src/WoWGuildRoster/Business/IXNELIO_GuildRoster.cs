@@ -53,17 +53,22 @@ namespace MelviVan.WoWGuildRoster.Business
         #region | Local Data Caching |
 
         protected static DataSet _dsLocalGuildRosters;
+        protected static readonly object _localCacheLock = new object();
         protected static DataSet LocalWgrDataCache
         {
             get
             {
-                if (_dsLocalGuildRosters == null)
-                    _dsLocalGuildRosters = new DataSet();
+                // One request at a time loads the cache: the service's calls from a page come all at once
+                lock (_localCacheLock)
+                {
+                    if (_dsLocalGuildRosters == null)
+                        _dsLocalGuildRosters = new DataSet();
 
-                if (_dsLocalGuildRosters.Tables.Count <= 0)
-                    DB_LoadLocalData();
+                    if (_dsLocalGuildRosters.Tables.Count <= 0)
+                        DB_LoadLocalData();
 
-                return _dsLocalGuildRosters;
+                    return _dsLocalGuildRosters;
+                }
             }
             set { _dsLocalGuildRosters = value; }
         }
