@@ -36,6 +36,7 @@ namespace MelviVan.WoWGuildRoster.Tests
             Assert.Contains("<option selected=\"selected\" value=\"GuildRanks\">", admin.Html);
             Assert.Contains("checked", Input(admin, "chbShowMainsOnly"));
             Assert.DoesNotContain("checked", Input(admin, "cbShowGuild"));
+            showGuild = Regex.Match(Input(admin, "cbShowGuild"), "name=\"([^\"]*)\"").Groups[1].Value;    // the grid's rows may have moved
 
             admin.PostBack("cmdUpdate", "drpDisplayType", "GuildClasses", "txtEntriesPerPage", "10", "chbShowMainsOnly", null, showGuild, "on");
             admin.Get(SettingsPage);
