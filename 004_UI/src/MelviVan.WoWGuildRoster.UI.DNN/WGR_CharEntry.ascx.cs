@@ -1711,6 +1711,8 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 		protected void btnTestDisplayOptions_Refresh_Click(object sender, EventArgs e)
 		{
 			this.RetrieveVisibilityRoles();
+			this.divGuildNotes.Visible = (this.WoW_Guild_Notes.Trim() != "");
+			this.divGuildOfficerNotes.Visible = (this.WoW_Officer_Notes.Trim() != "");
 			this.TrimVisibility();
 			this.BindAltList();
 		}
