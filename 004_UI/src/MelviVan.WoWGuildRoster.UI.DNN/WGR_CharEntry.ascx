@@ -42,11 +42,11 @@
         </asp:TableRow>
         <asp:TableRow ID="trLastLoadInfo" runat="server">
             <asp:TableCell ID="tcWowLastLoadLabel" runat="server"><asp:Label ID="lblWowLastLoadLabel" runat="server" CssClass="SubHead" Text="Last Load:" /></asp:TableCell>
-            <asp:TableCell ID="tcWowLastLoadValue" runat="server"><asp:Label ID="lblWowLastLoadTimeValue" runat="server" /> <asp:Label ID="lblWowLastLoadByValue" runat="server" /></asp:TableCell>
+            <asp:TableCell ID="tcWowLastLoadValue" runat="server"><asp:Label ID="lblWowLastLoadTimeValue" runat="server" />&nbsp;<asp:Label ID="lblWowLastLoadByValue" runat="server" /></asp:TableCell>
         </asp:TableRow>
         <asp:TableRow ID="trLastUpdateInfo" runat="server">
             <asp:TableCell ID="tcWowLastUpdateLabel" runat="server"><asp:Label ID="lblWowLastUpdateLabel" runat="server" CssClass="SubHead" Text="Last Update:" /></asp:TableCell>
-            <asp:TableCell ID="tcWowLastUpdateValue" runat="server"><asp:Label ID="lblWowLastUpdateTimeValue" runat="server" /> <asp:Label ID="lblWowLastUpdateByValue" runat="server" /></asp:TableCell>
+            <asp:TableCell ID="tcWowLastUpdateValue" runat="server"><asp:Label ID="lblWowLastUpdateTimeValue" runat="server" />&nbsp;<asp:Label ID="lblWowLastUpdateByValue" runat="server" /></asp:TableCell>
         </asp:TableRow>
     </asp:Table>
 
@@ -188,31 +188,31 @@
             <asp:TableRow ID="trPvp2v2" runat="server" Visible="false">
                 <asp:TableCell ID="tcPvp2v2Label" runat="server"><asp:Label ID="lblSection2v2" runat="server" CssClass="SubHead" Text="2v2" /></asp:TableCell>
                 <asp:TableCell ID="tcPvp2v2Value" runat="server">
-                    <asp:Label ID="lbl2v2Name_label" runat="server" Text="Team:" /> <asp:Label ID="lbl2v2Name_value" runat="server" />
-                    <asp:Label ID="lbl2v2Rank_label" runat="server" Text="Rank:" /> <asp:Label ID="lbl2v2Rank_value" runat="server" />
-                    <asp:Label ID="lbl2v2Rate_label" runat="server" Text="Personal Rating:" /> <asp:Label ID="lbl2v2Rate_value" runat="server" />
-                    <asp:Label ID="lbl2v2GaWW_label" runat="server" Text="Wins / Games (week):" /> <asp:Label ID="lbl2v2GaWW_value" runat="server" />
-                    <asp:Label ID="lbl2v2GaWS_label" runat="server" Text="Wins / Games (season):" /> <asp:Label ID="lbl2v2GaWS_value" runat="server" />
+                    <div><asp:Label ID="lbl2v2Name_label" runat="server" Text="Team:" />&nbsp;<asp:Label ID="lbl2v2Name_value" runat="server" /></div>
+                    <div><asp:Label ID="lbl2v2Rank_label" runat="server" Text="Rank:" />&nbsp;<asp:Label ID="lbl2v2Rank_value" runat="server" /></div>
+                    <div><asp:Label ID="lbl2v2Rate_label" runat="server" Text="Personal Rating:" />&nbsp;<asp:Label ID="lbl2v2Rate_value" runat="server" /></div>
+                    <div><asp:Label ID="lbl2v2GaWW_label" runat="server" Text="Wins / Games (week):" />&nbsp;<asp:Label ID="lbl2v2GaWW_value" runat="server" /></div>
+                    <div><asp:Label ID="lbl2v2GaWS_label" runat="server" Text="Wins / Games (season):" />&nbsp;<asp:Label ID="lbl2v2GaWS_value" runat="server" /></div>
                 </asp:TableCell>
             </asp:TableRow>
             <asp:TableRow ID="trPvp3v3" runat="server" Visible="false">
                 <asp:TableCell ID="tcPvp3v3Label" runat="server"><asp:Label ID="lblSection3v3" runat="server" CssClass="SubHead" Text="3v3" /></asp:TableCell>
                 <asp:TableCell ID="tcPvp3v3Value" runat="server">
-                    <asp:Label ID="lbl3v3Name_label" runat="server" Text="Team:" /> <asp:Label ID="lbl3v3Name_value" runat="server" />
-                    <asp:Label ID="lbl3v3Rank_label" runat="server" Text="Rank:" /> <asp:Label ID="lbl3v3Rank_value" runat="server" />
-                    <asp:Label ID="lbl3v3Rate_label" runat="server" Text="Personal Rating:" /> <asp:Label ID="lbl3v3Rate_value" runat="server" />
-                    <asp:Label ID="lbl3v3GaWW_label" runat="server" Text="Wins / Games (week):" /> <asp:Label ID="lbl3v3GaWW_value" runat="server" />
-                    <asp:Label ID="lbl3v3GaWS_label" runat="server" Text="Wins / Games (season):" /> <asp:Label ID="lbl3v3GaWS_value" runat="server" />
+                    <div><asp:Label ID="lbl3v3Name_label" runat="server" Text="Team:" />&nbsp;<asp:Label ID="lbl3v3Name_value" runat="server" /></div>
+                    <div><asp:Label ID="lbl3v3Rank_label" runat="server" Text="Rank:" />&nbsp;<asp:Label ID="lbl3v3Rank_value" runat="server" /></div>
+                    <div><asp:Label ID="lbl3v3Rate_label" runat="server" Text="Personal Rating:" />&nbsp;<asp:Label ID="lbl3v3Rate_value" runat="server" /></div>
+                    <div><asp:Label ID="lbl3v3GaWW_label" runat="server" Text="Wins / Games (week):" />&nbsp;<asp:Label ID="lbl3v3GaWW_value" runat="server" /></div>
+                    <div><asp:Label ID="lbl3v3GaWS_label" runat="server" Text="Wins / Games (season):" />&nbsp;<asp:Label ID="lbl3v3GaWS_value" runat="server" /></div>
                 </asp:TableCell>
             </asp:TableRow>
             <asp:TableRow ID="trPvp5v5" runat="server" Visible="false">
                 <asp:TableCell ID="tcPvp5v5Label" runat="server"><asp:Label ID="lblSection5v5" runat="server" CssClass="SubHead" Text="5v5" /></asp:TableCell>
                 <asp:TableCell ID="tcPvp5v5Value" runat="server">
-                    <asp:Label ID="lbl5v5Name_label" runat="server" Text="Team:" /> <asp:Label ID="lbl5v5Name_value" runat="server" />
-                    <asp:Label ID="lbl5v5Rank_label" runat="server" Text="Rank:" /> <asp:Label ID="lbl5v5Rank_value" runat="server" />
-                    <asp:Label ID="lbl5v5Rate_label" runat="server" Text="Personal Rating:" /> <asp:Label ID="lbl5v5Rate_value" runat="server" />
-                    <asp:Label ID="lbl5v5GaWW_label" runat="server" Text="Wins / Games (week):" /> <asp:Label ID="lbl5v5GaWW_value" runat="server" />
-                    <asp:Label ID="lbl5v5GaWS_label" runat="server" Text="Wins / Games (season):" /> <asp:Label ID="lbl5v5GaWS_value" runat="server" />
+                    <div><asp:Label ID="lbl5v5Name_label" runat="server" Text="Team:" />&nbsp;<asp:Label ID="lbl5v5Name_value" runat="server" /></div>
+                    <div><asp:Label ID="lbl5v5Rank_label" runat="server" Text="Rank:" />&nbsp;<asp:Label ID="lbl5v5Rank_value" runat="server" /></div>
+                    <div><asp:Label ID="lbl5v5Rate_label" runat="server" Text="Personal Rating:" />&nbsp;<asp:Label ID="lbl5v5Rate_value" runat="server" /></div>
+                    <div><asp:Label ID="lbl5v5GaWW_label" runat="server" Text="Wins / Games (week):" />&nbsp;<asp:Label ID="lbl5v5GaWW_value" runat="server" /></div>
+                    <div><asp:Label ID="lbl5v5GaWS_label" runat="server" Text="Wins / Games (season):" />&nbsp;<asp:Label ID="lbl5v5GaWS_value" runat="server" /></div>
                 </asp:TableCell>
             </asp:TableRow>
         </asp:Table>
