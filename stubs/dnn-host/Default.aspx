@@ -85,6 +85,9 @@
             try
             {
                 moduleControl = (PortalModuleBase)LoadControl("~/" + control.SelectSingleNode("controlSrc").InnerText);
+                moduleControl.ID = "ctr" + module.ModuleID;
+                moduleControl.ModuleConfiguration = module;
+                container.Controls.Add(moduleControl);
             }
             catch (Exception exc)
             {
@@ -92,9 +95,6 @@
                 DotNetNuke.Services.Exceptions.Exceptions.ProcessModuleLoadException(container, exc);
                 continue;
             }
-            moduleControl.ID = "ctr" + module.ModuleID;
-            moduleControl.ModuleConfiguration = module;
-            container.Controls.Add(moduleControl);
             if (moduleControl is ModuleSettingsBase)
             {
                 SettingsControl = (ModuleSettingsBase)moduleControl;
