@@ -66,6 +66,8 @@ wgr_start_site() {
     WGR_FCGI_PID=$!
     cat > "$WGR_RUN/nginx/nginx.conf" <<CONF
 daemon off;
+# The workers write request bodies and responses under \$WGR_RUN, which only its user may enter
+user $(id -un);
 pid $WGR_RUN/nginx/nginx.pid;
 error_log $WGR_RUN/nginx/error.log;
 events { }
