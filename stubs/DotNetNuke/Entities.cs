@@ -76,16 +76,22 @@ namespace DotNetNuke.Entities.Users
             return new UserInfo { UserID = (int)row["UserID"], PortalID = portalId, Username = (string)row["Username"], DisplayName = (string)row["DisplayName"], IsSuperUser = (int)row["IsSuperUser"] == 1 };
         }
 
+        /// <summary>The user of this request, read once a request</summary>
         public static UserInfo GetCurrentUserInfo()
         {
-            HttpCookie cookie = HttpContext.Current.Request.Cookies[UserCookie];
-            int userId;
-            UserInfo user = null;
-            if (cookie != null && int.TryParse(cookie.Value, out userId))
+            UserInfo user = (UserInfo)HttpContext.Current.Items["UserInfo"];
+            if (user == null)
             {
-                user = GetUser(PortalSettings.Current.PortalId, userId, true);
+                HttpCookie cookie = HttpContext.Current.Request.Cookies[UserCookie];
+                int userId;
+                if (cookie != null && int.TryParse(cookie.Value, out userId))
+                {
+                    user = GetUser(PortalSettings.Current.PortalId, userId, true);
+                }
+                user = user ?? new UserInfo();
+                HttpContext.Current.Items["UserInfo"] = user;
             }
-            return user ?? new UserInfo();
+            return user;
         }
     }
 }
