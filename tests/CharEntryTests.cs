@@ -22,10 +22,10 @@ namespace MelviVan.WoWGuildRoster.Tests
             return client;
         }
 
-        static int AddCharacter(string name)
+        static int AddCharacter(string name, int mainId = -1)
         {
             return C.AddCharEntry(new GuildEntry { Roster_ID = 1, Char_Name = name, Char_Server = "Lightbringer", Char_Guild = "Stormwind Vanguard",
-                Char_Class = "Mage", Char_Level = 70, Primary_Char_Flag = 1, Alt_to_Main_ID = -1, Current_Flag = 1,
+                Char_Class = "Mage", Char_Level = 70, Primary_Char_Flag = mainId < 0 ? 1 : 0, Alt_to_Main_ID = mainId, Current_Flag = 1,
                 LoadStatus_Enum = WGR_LoadStatus.LoadedSuccessfully });
         }
 
@@ -127,14 +127,25 @@ namespace MelviVan.WoWGuildRoster.Tests
         }
 
         [Fact]
-        public void Delete_RemovesTheCharacter()
+        public void UnknownCharacter_ReturnsToTheTab()
+        {
+            Assert.EndsWith("Default.aspx?tabid=1", Open(HostClient.Anonymous, 999).Url);
+        }
+
+        [Fact]
+        public void Delete_RemovesTheCharacter_ItsAltsHaveNoMain()
         {
             int charId = AddCharacter("Deletetest");
+            int altId = AddCharacter("Deletetestalt", charId);
             SiteReadsNewCharacters();
             HostClient officer = Open(HostClient.Officer, charId);
             officer.PostBack("cmdDelete");
             Assert.EndsWith("Default.aspx?tabid=1", officer.Url);
             Assert.Equal(-1, C.GetCharEntry_DB(charId).Char_ID);
+            Assert.Equal(-1, C.GetCharEntry_DB(altId).Alt_to_Main_ID);
+            officer.Get(Page(altId));
+            Assert.DoesNotContain("NullReferenceException", officer.Text);
+            officer.PostBack("cmdDelete");
         }
 
         [Fact]

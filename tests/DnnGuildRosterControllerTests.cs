@@ -222,7 +222,7 @@ namespace MelviVan.WoWGuildRoster.Tests
         [InlineData("Mage", 2, false, true, SpellTypes.Fire)]
         [InlineData("Mage", 3, false, true, SpellTypes.Frost)]
         [InlineData("Priest", 3, false, true, SpellTypes.Shadow)]
-        [InlineData("Hunter", 1, false, false, SpellTypes.Uninitialized)]
+        [InlineData("Hunter", 1, true, false, SpellTypes.Uninitialized)]
         [InlineData("Tinker", 1, true, true, SpellTypes.Uninitialized)]
         public void ShowStats_ByClassAndTopTree(string charClass, int topTree, bool melee, bool spell, SpellTypes school)
         {

@@ -19,9 +19,12 @@ namespace MelviVan.WoWGuildRoster.Tests
         }
 
         [Fact]
-        public void Update_SavesTheSettingsAndTheRosterLinks()
+        public void Update_SavesTheSettingsAndTheRosterLinks_NotWhenAValidatorFails()
         {
             HostClient admin = new HostClient(HostClient.Admin);
+            admin.Get(SettingsPage);
+            admin.PostBack("cmdUpdate", "txtEntriesPerPage", "0");
+            Assert.Contains("ctl=Settings", admin.Url);
             admin.Get(SettingsPage);
             Assert.Contains("value=\"10\"", Input(admin, "txtEntriesPerPage"));
             Assert.Contains("<option selected=\"selected\" value=\"GuildClasses\">", admin.Html);

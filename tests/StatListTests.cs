@@ -15,7 +15,7 @@ namespace MelviVan.WoWGuildRoster.Tests
         }
 
         [Fact]
-        public void QuickCharStatList_ListsAProfessionHighestSkillFirst_PageByPage()
+        public void QuickCharStatList_ListsAProfessionHighestSkillFirst_PageByPage_ARankWithNoStatValues()
         {
             HostClient member = new HostClient(HostClient.Member);
             member.Get("StatLists.aspx?mid=1&loadtype=LoadCharProfession&title=Tailoring&size=3");
@@ -24,6 +24,10 @@ namespace MelviVan.WoWGuildRoster.Tests
             string pageTwo = Regex.Match(member.Html, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;&#39;\\)\">2<").Groups[1].Value;
             member.PostBack(WebUtility.HtmlDecode(pageTwo));
             Assert.Equal("Emberheart wgrCharListAltChar", CharNames(member.Html));
+
+            member.Get("StatLists.aspx?mid=1&loadtype=LoadGuildRank&title=4&size=4");
+            Assert.StartsWith("Keeneye wgrCharListMainChar", CharNames(member.Html));
+            Assert.DoesNotMatch("IconSmall_\\.png|>\\s*-1\\s*<", member.Html);
         }
 
         [Fact]

@@ -326,6 +326,7 @@ END$$
 CREATE PROCEDURE IXNELIO_WGR_DeleteCharEntry(IN p_char_id INT)
 BEGIN
     DELETE FROM IXNELIO_WGR_CharEntry WHERE char_id = p_char_id;
+    UPDATE IXNELIO_WGR_CharEntry SET alt_to_main = -1 WHERE alt_to_main = p_char_id;
 END$$
 
 -- Character stats

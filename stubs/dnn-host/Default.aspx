@@ -99,7 +99,7 @@
             {
                 SettingsControl = (ModuleSettingsBase)moduleControl;
                 LinkButton update = new LinkButton { ID = "cmdUpdate", Text = "Update", CssClass = "CommandButton" };
-                update.Click += delegate { SettingsControl.UpdateSettings(); Response.Redirect(Globals.NavigateURL(), true); };
+                update.Click += delegate { if (IsValid) { SettingsControl.UpdateSettings(); Response.Redirect(Globals.NavigateURL(), true); } };
                 container.Controls.Add(update);
             }
         }

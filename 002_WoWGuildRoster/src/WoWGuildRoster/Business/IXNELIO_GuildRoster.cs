@@ -534,7 +534,8 @@ namespace MelviVan.WoWGuildRoster.Business
         public static GuildEntry GetCharEntry(int entryID)
         {
             // Using local cache
-            return new GuildEntry(GuildRosterController.LocalGuildCharEntries.Rows.Find(entryID));
+            DataRow row = GuildRosterController.LocalGuildCharEntries.Rows.Find(entryID);
+            return row == null ? null : new GuildEntry(row);
         }
 
         public static GuildEntry GetCharEntry_DB(int entryID)

@@ -293,6 +293,7 @@ namespace MelviVan.WoWGuildRoster.Business
             switch (charClass.ToLower())
             {
                 case "deathknight":
+                case "hunter":
                 case "rogue":
                 case "warrior":
                     return true;
@@ -301,7 +302,6 @@ namespace MelviVan.WoWGuildRoster.Business
                     return topTree <= 0 || topTree == 2;    // Feral Combat, Enhancement
                 case "paladin":
                     return topTree != 1;                    // Protection, Retribution
-                case "hunter":
                 case "mage":
                 case "priest":
                 case "warlock":

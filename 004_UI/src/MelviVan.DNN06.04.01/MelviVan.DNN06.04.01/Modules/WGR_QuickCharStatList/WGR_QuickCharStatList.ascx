@@ -21,8 +21,7 @@
         </asp:TemplateColumn>
         <asp:TemplateColumn>
             <ItemTemplate>
-                <img src="<%# StatIcon((string)Eval("Stat_Entry")) %>" alt="" />
-                <%# Eval("Stat_Value_int") %>
+                <%# (int)Eval("CharStat_ID") < 0 ? "" : "<img src=\"" + StatIcon((string)Eval("Stat_Entry")) + "\" alt=\"\" /> " + Eval("Stat_Value_int") %>
             </ItemTemplate>
         </asp:TemplateColumn>
         <asp:TemplateColumn>
