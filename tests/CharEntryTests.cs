@@ -66,6 +66,7 @@ namespace MelviVan.WoWGuildRoster.Tests
             Assert.DoesNotContain("Arcane Damage", anonymous.Text);
             Assert.DoesNotContain("Portals on request", anonymous.Text);
             Assert.DoesNotContain("ctr1_cmdUpdate", anonymous.Html);
+            Assert.DoesNotContain("ctr1_cmdDelete", anonymous.Html);
 
             Assert.Contains("Guild Notes: Portals on request", owner.Text);
             Assert.DoesNotContain("Reliable", owner.Text);
@@ -76,6 +77,7 @@ namespace MelviVan.WoWGuildRoster.Tests
             Assert.Contains("Officer Notes: Reliable", officer.Text);
             Assert.Contains("<option selected=\"selected\" value=\"3\">member (Mark Member)</option>", officer.Html);
             Assert.Contains("ctr1_cmdForceReload", officer.Html);
+            Assert.Contains("ctr1_cmdDelete", officer.Html);
             Assert.DoesNotContain("ctr1_cmdClaimEntry", officer.Html);
 
             Assert.Contains("ctr1_cmdClaimEntry", Open(HostClient.Member, 5).Html);
@@ -130,6 +132,22 @@ namespace MelviVan.WoWGuildRoster.Tests
         public void UnknownCharacter_ReturnsToTheTab()
         {
             Assert.EndsWith("Default.aspx?tabid=1", Open(HostClient.Anonymous, 999).Url);
+        }
+
+        [Fact]
+        public void Officer_SeesTheLoadAndTheNotesAsWritten()
+        {
+            int charId = AddCharacter("Notetest");
+            GuildEntry entry = C.GetCharEntry_DB(charId);
+            entry.Game_Guild_Notes = "Tanks <3 healers";
+            entry.Last_Load_ID = 7;
+            entry.Last_Load_Date = new System.DateTime(2026, 12, 1, 20, 0, 0);
+            C.UpdateCharEntry(entry);
+            SiteReadsNewCharacters();
+            HostClient officer = Open(HostClient.Officer, charId);
+            Assert.Contains("Guild Notes: Tanks <3 healers", officer.Text);
+            Assert.Contains("(Load 7)", officer.Text);
+            officer.PostBack("cmdDelete");
         }
 
         [Fact]

@@ -4,8 +4,8 @@ using Xunit;
 
 namespace MelviVan.WoWGuildRoster.Tests
 {
-    // Entries stay without roster, main or alts (Roster_ID and Alt_to_Main_ID -1, Primary_Char_Flag 0),
-    // so no getter reaches GuildRosterController and the database.
+    // Entries stay without roster or main (Roster_ID and Alt_to_Main_ID -1), and only entries without an ID are
+    // main characters (their alts are none), so no getter reaches GuildRosterController and the database.
     public class GuildEntryRulesTests
     {
         [Theory]
@@ -71,6 +71,18 @@ namespace MelviVan.WoWGuildRoster.Tests
         {
             var entry = new GuildEntry { Game_Last_Login = DateTime.Today.AddDays(-daysAgo) };
             Assert.Equal(expected, entry.Game_Activity);
+        }
+
+        [Fact]
+        public void EntryWithoutItsRow_AssignsSpecShowsAsMainAndDrawsItsSignature()
+        {
+            var byId = new GuildEntry(5);
+            byId.AssignSpec(0, 0, 0);
+            Assert.Equal("Unspecced", byId.Char_Spec);
+
+            var main = new GuildEntry { Char_Name = "Thrall", Primary_Char_Flag = 1 };
+            Assert.Contains("[Main character]", main.PopupHtml);
+            Assert.Equal(500, main.SigGraphic.Width);
         }
 
         [Fact]

@@ -48,6 +48,9 @@ namespace MelviVan.WoWGuildRoster.Tests
             C.UpdateRoster(roster);
             Assert.Equal(guild + "x", C.GetRoster_DB(id).Guild_Name);
             Assert.Equal("Recruit", C.GetRoster(id).GuildRank3);
+            roster.Guild_Name = guild + "y";
+            C.DbProvider.UpdateRoster(roster);
+            Assert.Equal(guild + "y", C.GetRoster_DB(id).Guild_Name);
 
             C.DeleteRoster(id);
             Assert.DoesNotContain(C.GetRosters(), r => r.Roster_ID == id);
@@ -259,6 +262,19 @@ namespace MelviVan.WoWGuildRoster.Tests
             Assert.Equal(1, C.GetCharEntry(other.Char_ID).Current_Flag);
             C.ProcessEntries_MarkRosterUnprocessed(otherID);
             Assert.Equal(0, C.GetCharEntry(other.Char_ID).Current_Flag);
+        }
+
+        [Fact]
+        public void MakePrimaryCharacter_TurnsTheOldMainAndItsAltsIntoAltsOfTheNewMain()
+        {
+            int rosterID = AddRoster(Unique("Guild"));
+            GuildEntry main = AddChar(rosterID, Unique("Main"), "Mage", 80, 1, 1, -1);
+            GuildEntry alt = AddChar(rosterID, Unique("Alt"), "Mage", 70, 1, 0, main.Char_ID);
+            GuildEntry other = AddChar(rosterID, Unique("Other"), "Mage", 60, 1, 0, main.Char_ID);
+
+            C.GetCharEntry(alt.Char_ID).MakePrimaryCharacter();
+            Assert.Equal(new[] { 0, alt.Char_ID }, new[] { C.GetCharEntry_DB(main.Char_ID).Primary_Char_Flag, C.GetCharEntry_DB(main.Char_ID).Alt_to_Main_ID });
+            Assert.Equal(alt.Char_ID, C.GetCharEntry_DB(other.Char_ID).Alt_to_Main_ID);
         }
 
         [Fact]

@@ -40,6 +40,7 @@ namespace MelviVan.WoWGuildRoster.Tests
             Assert.Equal(70, SqlDataUtils.RetrieveDbInt(70));
             Assert.Equal(12, SqlDataUtils.RetrieveDbInt("12"));
             Assert.Equal(2.5, SqlDataUtils.RetrieveDbDec(2.5));
+            Assert.Equal(2.5, SqlDataUtils.RetrieveDbDec(2.5m));
             Assert.Equal(2.5, SqlDataUtils.RetrieveDbDec("2.5"));
             Assert.Equal(-1.0, SqlDataUtils.RetrieveDbDec("n/a"));
         }

@@ -31,6 +31,16 @@ namespace MelviVan.WoWGuildRoster.Tests
         }
 
         [Fact]
+        public void QuickCharStatList_ListsAClassAndACharactersAlts()
+        {
+            HostClient member = new HostClient(HostClient.Member);
+            member.Get("StatLists.aspx?mid=1&loadtype=LoadCharClass&title=Mage");
+            Assert.Equal("Brightwater wgrCharListMainChar, Emberheart wgrCharListAltChar", CharNames(member.Html));
+            member.Get("StatLists.aspx?mid=1&loadtype=ShowAltChars&charid=3");
+            Assert.Equal("Brightspark wgrCharListAltChar", CharNames(member.Html));
+        }
+
+        [Fact]
         public void StatList_ShowsACharactersStats()
         {
             HostClient member = new HostClient(HostClient.Member);

@@ -9,8 +9,8 @@
     Stand-in host page (see README): an example page for the module's three stat list controls, which no page of the
     module hosts. It places them and sets their properties from the query:
     the quick list: mid (parent module), loadtype (a WGR_QuickCharStatList.RosterLoadType name), title, size (lines
-    per page); the stat lists: charid (whose stats fill both), stattitle (WGR_StatList), stattype
-    (WGR_CharEntry_StatList).
+    per page); the stat lists: charid (whose stats fill both, and whose alts the quick list's ShowAltChars shows),
+    stattitle (WGR_StatList), stattype (WGR_CharEntry_StatList).
     Example: StatLists.aspx?mid=1&loadtype=LoadCharProfession&title=Tailoring&charid=1&stattitle=Thorgrim&stattype=melee
 --%>
 <script runat="server">
@@ -51,6 +51,7 @@
 
         int charID = int.Parse(Request.QueryString["charid"] ?? "-1");
         List<GuildEntryStat> stats = GuildRosterController.GetCharEntryStats_ByCharEntry(charID);
+        ctlQuickCharStatList.AltChars = GuildRosterController.GetCharEntries_Alts(charID);
         ctlStatList.ParentModuleID = moduleID;
         ctlStatList.StatListTitle = Request.QueryString["stattitle"] ?? "";
         ctlStatList.StatList = stats;

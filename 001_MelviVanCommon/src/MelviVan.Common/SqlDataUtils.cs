@@ -115,7 +115,7 @@ namespace MelviVan.Common
                 }
                 else
                 {
-                    return (double)Field;
+                    return Convert.ToDouble(Field);
                 }
             }
         }

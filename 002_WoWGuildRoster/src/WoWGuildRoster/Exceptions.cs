@@ -26,7 +26,7 @@ namespace MelviVan.WoWGuildRoster.Business.Exceptions
         { 
             RosterID = rosterID; 
         }
-        public RosterRowInvalid(int rosterID, string additionalInfo): this(rosterID){ }
+        public RosterRowInvalid(int rosterID, string additionalInfo): this(rosterID){ AdditionalInfo = additionalInfo; }
 
         public override string Message 
         {

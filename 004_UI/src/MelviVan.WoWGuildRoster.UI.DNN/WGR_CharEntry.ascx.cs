@@ -656,6 +656,10 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 
 					if (!Null.IsNull(Char_ID))
 					{
+						// Display the member / officer notes per test settings, or from current roles
+						this.IsInTestDisplayMode = DisplayTestingMode;
+						this.RetrieveVisibilityRoles();
+
 						charEntry = GetCharacterData();
 						if (charEntry != null)
 						{
@@ -665,10 +669,6 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 						{
 							Response.Redirect(Globals.NavigateURL(), true);
 						}
-
-						// Display the member / officer notes per test settings, or from current roles
-						this.IsInTestDisplayMode = DisplayTestingMode;
-						this.RetrieveVisibilityRoles();
 
 						// Bind alt chars list and image - check if it is a main
 						this.BindAltList();
@@ -795,6 +795,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 			this.divRelatedToons.Visible = (this.divAltChars.Visible || this.divPrimaryChar.Visible);
 
 			this.cmdUpdate.Visible = bIsOwner;
+			this.cmdDelete.Visible = bIsOwner;
 
 			this.cmdForceReload.Visible = (bIsOfficer);
 
@@ -1031,10 +1032,10 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 
 			if (charEntry.Char_Guild.Trim().Length > 0)
 			{
-				this.Char_Guild = charEntry.Game_Guild_RankName + " of &lt;" + charEntry.Char_Guild + "&gt;";
+				this.Char_Guild = HttpUtility.HtmlEncode(charEntry.Game_Guild_RankName) + " of &lt;" + HttpUtility.HtmlEncode(charEntry.Char_Guild) + "&gt;";
 			}
 
-			this.WoW_Guild_Notes = charEntry.Game_Guild_Notes;
+			this.WoW_Guild_Notes = HttpUtility.HtmlEncode(charEntry.Game_Guild_Notes);
 
 			this.WoW_Last_Login = charEntry.Game_Last_Login.ToShortDateString();
 
@@ -1081,7 +1082,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 				}
 			}
 
-			this.WoW_Officer_Notes = charEntry.Game_Officer_Notes;
+			this.WoW_Officer_Notes = HttpUtility.HtmlEncode(charEntry.Game_Officer_Notes);
 
 			this.Char_ClassInfo = "Level " + charEntry.Char_Level.ToString() + " " + charEntry.Char_Class;
 			this.Char_RaceGender = "";
@@ -1659,7 +1660,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 			{
 				int charID = int.Parse(Request.Params["CharID"]);
 
-				if (Null.IsNull(charID) == false)
+				if (Null.IsNull(charID) == false && (IsInOfficerRole || (IsInMemberRole && OwnsCharEntry)))
 				{
 					GuildRosterController.DeleteCharEntry(charID);
 				}

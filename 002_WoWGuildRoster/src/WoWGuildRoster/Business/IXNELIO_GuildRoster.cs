@@ -70,7 +70,7 @@ namespace MelviVan.WoWGuildRoster.Business
                     return _dsLocalGuildRosters;
                 }
             }
-            set { _dsLocalGuildRosters = value; }
+            set { lock (_localCacheLock) { _dsLocalGuildRosters = value; } }
         }
 
         protected static DataTable LocalGuildRosters
@@ -109,13 +109,13 @@ namespace MelviVan.WoWGuildRoster.Business
 
         public static void ForceLocalCacheRefresh()
         {
-            _dsLocalGuildRosters = null;
+            lock (_localCacheLock) { _dsLocalGuildRosters = null; }
         }
 
         protected static void DB_ClearLocalData()
         {
             if (!GuildRosterController.ProtectLocalCache)
-                _dsLocalGuildRosters = null;
+                lock (_localCacheLock) { _dsLocalGuildRosters = null; }
         }
 
         protected static void DB_GetRosters()
@@ -176,7 +176,7 @@ namespace MelviVan.WoWGuildRoster.Business
                 childCharColumns[0] = GuildRosterController.LocalGuildCharEntries.Columns["roster_id"];
                 childCharColumns[1] = GuildRosterController.LocalGuildCharEntries.Columns["game_guild_rank"];
 
-                DataRelation relCharM = new DataRelation("GuildRankCharEntries", parentRankColumns, childCharColumns);
+                DataRelation relCharM = new DataRelation("GuildRankCharEntries", parentRankColumns, childCharColumns, false);
 
                 try
                 {
@@ -276,7 +276,7 @@ namespace MelviVan.WoWGuildRoster.Business
 
             GuildRoster objGuildRoster = GuildRosterController.DbProvider.GetRoster(rosterID);
 
-            return new GuildRoster(GuildRosterController.LocalGuildRosters.Rows.Find(rosterID));
+            return objGuildRoster;
         }
 
         public static int AddRoster(GuildRoster objGuildRoster)

@@ -91,7 +91,7 @@ namespace MelviVan.WoWGuildRoster.Business
                                 this.Status_Skips = this.Status_Skips+1;
                             }
                         }
-                        else if (localChar.Char_Name == null || localChar.Char_Name == "")
+                        else if (localChar.Char_Name != null && localChar.Char_Name != "")
                         {
                             localChar.LoadStatus_Enum = WGR_LoadStatus.NotStarted;
                             localChar.Char_ID = GuildRosterController.AddCharEntry(localChar);
@@ -126,7 +126,7 @@ namespace MelviVan.WoWGuildRoster.Business
                 we.WriteExceptionToDB();
                 this.Status_Errors = this.Status_Errors + 1;
                 UpdateLoadEntry();
-                throw ex;
+                throw;
             }
         }
     }

@@ -123,7 +123,7 @@ namespace MelviVan.WoWGuildRoster.Business
                 );
                 we.WriteExceptionToDB();
                 this.Status_Errors = this.Status_Errors+1;
-                throw ex;
+                throw;
             }
             finally
             {

@@ -5,7 +5,7 @@ using MelviVan.WoWGuildRoster.Business.Exceptions;
 
 namespace MelviVan.WoWGuildRoster.Business
 {
-    public abstract class LoadCharEntry : LoadBase
+    public abstract class LoadCharEntry : LoadBase, IDisposable
     {
         //  Character methods
         protected GuildEntry Entry { get; set; }
@@ -69,7 +69,8 @@ namespace MelviVan.WoWGuildRoster.Business
             LoadEntry.LoadType_Enum = WGR_LoadTypes.CharEntryLoad;
         }
 
-        ~LoadCharEntry()
+        //  Records the end of the load: dispose of it when it is done
+        public void Dispose()
         {
             LoadEntry.LoadTime_Ended = DateTime.UtcNow;
             if (LoadEntry.Load_ID > 0)
@@ -78,7 +79,7 @@ namespace MelviVan.WoWGuildRoster.Business
             }
             else
             {
-                GuildRosterController.AddDataLoad(this.LoadEntry);
+                LoadEntry.Load_ID = GuildRosterController.AddDataLoad(this.LoadEntry);
             }
         }
     }

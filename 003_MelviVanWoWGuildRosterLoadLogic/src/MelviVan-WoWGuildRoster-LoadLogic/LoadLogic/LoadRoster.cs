@@ -7,7 +7,7 @@ namespace MelviVan.WoWGuildRoster.Business
     /// <summary>
     /// Load the members of a roster.
     /// </summary>
-    public abstract class LoadRoster : LoadBase
+    public abstract class LoadRoster : LoadBase, IDisposable
     {
         //  Roster methods
         protected GuildRoster Roster { get; set; }
@@ -31,6 +31,7 @@ namespace MelviVan.WoWGuildRoster.Business
             {
                 WoWGuildRosterException we = new GuildRosterError(new ApplicationException("LoadRoster(" + rosterID.ToString() + ") - No roster was found with this ID"), -1, rosterID, this._namespace + ".LoadRoster.Execute(" + rosterID.ToString() + ")");
                 we.WriteExceptionToDB();
+                this.Status_Errors = this.Status_Errors + 1;
                 return;
             }
 
@@ -38,17 +39,18 @@ namespace MelviVan.WoWGuildRoster.Business
             LoadEntry.LoadType_Enum = WGR_LoadTypes.RosterLoad;
         }
 
-        ~LoadRoster()
+        //  Records the end of the load: dispose of it when it is done
+        public void Dispose()
         {
             LoadEntry.LoadTime_Ended = DateTime.UtcNow;
-            LoadEntry.LoadStatus_Enum = WGR_LoadStatus.LoadedSuccessfully;
+            LoadEntry.LoadStatus_Enum = (this.Status_Errors > 0) ? WGR_LoadStatus.ReloadRequired : WGR_LoadStatus.LoadedSuccessfully;
             if (LoadEntry.Load_ID > 0)
             {
                 GuildRosterController.UpdateDataLoad(this.LoadEntry);
             }
             else
             {
-                GuildRosterController.AddDataLoad(this.LoadEntry);
+                LoadEntry.Load_ID = GuildRosterController.AddDataLoad(this.LoadEntry);
             }
         }
 

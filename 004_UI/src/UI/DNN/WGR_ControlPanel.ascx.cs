@@ -268,6 +268,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
             }
             else
             {
+                this.lblNoRoster.Visible = true;
                 this.drpRosterName.Visible = false;
             }
         }

@@ -454,7 +454,7 @@ namespace MelviVan.WoWGuildRoster.Business
 		{
 			get {
 				TimeSpan timeSinceLogIn;
-                timeSinceLogIn = DateTime.Today - Game_Last_Login;
+                timeSinceLogIn = DateTime.Today - Game_Last_Login.Date;
                 if (timeSinceLogIn.Days < 1) {
 					return "Played Today";
 				}
@@ -516,7 +516,7 @@ namespace MelviVan.WoWGuildRoster.Business
             {
                 if (Char_ID < 0)
                 {
-                    return null;
+                    return new List<GuildEntry>();
                 }
                 else
                 {
@@ -526,7 +526,7 @@ namespace MelviVan.WoWGuildRoster.Business
                     }
                     catch
                     {
-                        return null;
+                        throw;
                     }
                 }
             }
@@ -1045,6 +1045,8 @@ namespace MelviVan.WoWGuildRoster.Business
 				}
 
 				// Finished!
+				graph.Dispose(); drawFormat.Dispose(); font1.Dispose(); font2.Dispose(); font3.Dispose(); font4.Dispose();
+				fgBrush.Dispose(); nameBrush.Dispose(); bgBrush.Dispose();
 				return sigGraphic;
 			}
 		}
@@ -1106,7 +1108,7 @@ namespace MelviVan.WoWGuildRoster.Business
         /// Constructor by character ID.
         /// </summary>
         /// <param name="charID">Character ID to create GuildEntry for.</param>
-        public GuildEntry(int charID)
+        public GuildEntry(int charID) : this()
         {
             Char_ID = charID;
         }
@@ -1186,6 +1188,7 @@ namespace MelviVan.WoWGuildRoster.Business
 
 					oldEntry.Primary_Char_Flag = 0;		// Clear primary stuff on old primary character.
 					oldEntry.Alt_to_Main_ID = this.Char_ID;
+					GuildRosterController.UpdateCharEntry(oldEntry);
 				}
 			}
 			// Update new information on intended primary character.

@@ -409,7 +409,7 @@ namespace MelviVan.WoWGuildRoster.Business {
     /// <param name="loadID">load id</param>
     /// <param name="_charStats">List of stats to add to</param>
     protected static void ProcessArmoryCharEntry_Stats_Armor(ref Character armoryCharInfo, int entryID, int rosterID, int loadID, ref List<GuildEntryStat> _charStats) {
-      if (armoryCharInfo.Skills.ArmorProficiencies != null) {
+      if (armoryCharInfo.Skills != null && armoryCharInfo.Skills.ArmorProficiencies != null) {
         int statTypeIndex = WGRConstants.WowStatType_Int(WarcraftStatTypes.Proficiencies);
         foreach (Skill armorProficiency in armoryCharInfo.Skills.ArmorProficiencies) {
           _charStats.Add(new GuildEntryStat(entryID, statTypeIndex, "Armor Profs", armorProficiency.Name, armorProficiency.Value, armorProficiency.Key));
@@ -426,7 +426,7 @@ namespace MelviVan.WoWGuildRoster.Business {
     /// <param name="loadID">load id</param>
     /// <param name="_charStats">List of stats to add to</param>
     protected static void ProcessArmoryCharEntry_Stats_Profs(ref Character armoryCharInfo, int entryID, int rosterID, int loadID, ref List<GuildEntryStat> _charStats) {
-      if (armoryCharInfo.Skills.Professions != null) {
+      if (armoryCharInfo.Skills != null && armoryCharInfo.Skills.Professions != null) {
         int statTypeIndex = WGRConstants.WowStatType_Int(WarcraftStatTypes.Professions);
         foreach (Skill prof in armoryCharInfo.Skills.Professions) {
           _charStats.Add(new GuildEntryStat(entryID, statTypeIndex, "Profession", prof.Name, prof.Value, prof.Key));
@@ -443,7 +443,7 @@ namespace MelviVan.WoWGuildRoster.Business {
     /// <param name="loadID">load id</param>
     /// <param name="_charStats">List of stats to add to</param>
     protected static void ProcessArmoryCharEntry_Stats_SecSkills(ref Character armoryCharInfo, int entryID, int rosterID, int loadID, ref List<GuildEntryStat> _charStats) {
-      if (armoryCharInfo.Skills.SecondarySkills != null) {
+      if (armoryCharInfo.Skills != null && armoryCharInfo.Skills.SecondarySkills != null) {
         int statTypeIndex = WGRConstants.WowStatType_Int(WarcraftStatTypes.SecondarySkills);
         foreach (Skill secondarySkill in armoryCharInfo.Skills.SecondarySkills) {
           _charStats.Add(new GuildEntryStat(entryID, statTypeIndex, "Secondary Skills", secondarySkill.Name, secondarySkill.Value, secondarySkill.Key));
@@ -460,7 +460,7 @@ namespace MelviVan.WoWGuildRoster.Business {
     /// <param name="loadID">load id</param>
     /// <param name="_charStats">List of stats to add to</param>
     protected static void ProcessArmoryCharEntry_Stats_Weapons(ref Character armoryCharInfo, int entryID, int rosterID, int loadID, ref List<GuildEntryStat> _charStats) {
-      if (armoryCharInfo.Skills.WeaponsSkills != null) {
+      if (armoryCharInfo.Skills != null && armoryCharInfo.Skills.WeaponsSkills != null) {
         int statTypeIndex = WGRConstants.WowStatType_Int(WarcraftStatTypes.Proficiencies);
         foreach (Skill armorProficiency in armoryCharInfo.Skills.WeaponsSkills) {
           _charStats.Add(new GuildEntryStat(entryID, statTypeIndex, "Weapon Skills", armorProficiency.Name, armorProficiency.Value, armorProficiency.Key));

@@ -601,7 +601,8 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                         }
                         catch
                         {
-                            //Error - just ignore it.
+                            //Error - the save stops and shows it.
+                            throw;
                         }
                     }
                 }

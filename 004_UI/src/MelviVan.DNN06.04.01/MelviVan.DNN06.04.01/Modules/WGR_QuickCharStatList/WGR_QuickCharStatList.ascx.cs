@@ -158,6 +158,14 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
             }
         }
 
+        private static List<QuickStatListItem> AsQuickStatListItems(List<GuildEntry> entries)
+        {
+            // Characters without a stat: the grid's stat cell stays empty
+            return entries.Select(entry => new QuickStatListItem { Char_Name = entry.Char_Name, Char_Race = entry.Char_Race,
+                Char_Gender = entry.Char_Gender, Char_Class = entry.Char_Class, Game_Last_Login = entry.Game_Last_Login,
+                Primary_Char_Flag = entry.Primary_Char_Flag, Alt_to_Main_ID = entry.Alt_to_Main_ID }).ToList();
+        }
+
         private void BindDataToDatagrid()
         {
             // Load the Guild Roster from Storage
@@ -177,6 +185,12 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                         this.imgSectionImage.Visible = false;
                         this.lblSectionTitle.Visible = false;
                         this.lblSectionSep.Visible = false;
+                        break;
+                    case RosterLoadType.LoadCharClass:
+                        list = AsQuickStatListItems(DnnGuildRosterController.GetCharEntriesByClass(this.ParentModuleID, this.ParentPortalID, this.Title, this.ShowMainsOnly));
+                        break;
+                    case RosterLoadType.ShowAltChars:
+                        list = AsQuickStatListItems(_altToons ?? new List<GuildEntry>());
                         break;
                     default:
                         list = new List<QuickStatListItem>();

@@ -102,7 +102,7 @@ namespace MelviVan.WoWGuildRoster.Business
             {
                 DataRelation relDnnModuleRosters = new DataRelation("DnnModuleRosters",
                     LocalRosterToDnnModuleMapping.Columns["roster_id"],
-                    LocalGuildRosters.Columns["roster_id"]);
+                    LocalGuildRosters.Columns["roster_id"], false);
                 LocalWgrDataCache.Relations.Add(relDnnModuleRosters);
             }
 
@@ -111,7 +111,7 @@ namespace MelviVan.WoWGuildRoster.Business
             {
                 DataRelation relDnnUserCharEntries = new DataRelation("DnnUserCharEntries",
                     LocalCharEntryToDnnUserMapping.Columns["char_id"],
-                    LocalGuildCharEntries.Columns["roster_id"]);
+                    LocalGuildCharEntries.Columns["char_id"], false);
                 LocalWgrDataCache.Relations.Add(relDnnUserCharEntries);
             }
         }
