@@ -273,7 +273,8 @@ namespace MelviVan.WoWGuildRoster.Tests
             GuildEntry other = AddChar(rosterID, Unique("Other"), "Mage", 60, 1, 0, main.Char_ID);
 
             C.GetCharEntry(alt.Char_ID).MakePrimaryCharacter();
-            Assert.Equal(new[] { 0, alt.Char_ID }, new[] { C.GetCharEntry_DB(main.Char_ID).Primary_Char_Flag, C.GetCharEntry_DB(main.Char_ID).Alt_to_Main_ID });
+            GuildEntry oldMain = C.GetCharEntry_DB(main.Char_ID);
+            Assert.Equal(new[] { 0, alt.Char_ID }, new[] { oldMain.Primary_Char_Flag, oldMain.Alt_to_Main_ID });
             Assert.Equal(alt.Char_ID, C.GetCharEntry_DB(other.Char_ID).Alt_to_Main_ID);
         }
 

@@ -109,13 +109,13 @@ namespace MelviVan.WoWGuildRoster.Business
 
         public static void ForceLocalCacheRefresh()
         {
-            lock (_localCacheLock) { _dsLocalGuildRosters = null; }
+            LocalWgrDataCache = null;
         }
 
         protected static void DB_ClearLocalData()
         {
             if (!GuildRosterController.ProtectLocalCache)
-                lock (_localCacheLock) { _dsLocalGuildRosters = null; }
+                ForceLocalCacheRefresh();
         }
 
         protected static void DB_GetRosters()

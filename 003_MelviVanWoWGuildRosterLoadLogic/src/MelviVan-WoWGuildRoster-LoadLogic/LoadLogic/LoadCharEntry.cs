@@ -73,14 +73,7 @@ namespace MelviVan.WoWGuildRoster.Business
         public void Dispose()
         {
             LoadEntry.LoadTime_Ended = DateTime.UtcNow;
-            if (LoadEntry.Load_ID > 0)
-            {
-                GuildRosterController.UpdateDataLoad(this.LoadEntry);
-            }
-            else
-            {
-                LoadEntry.Load_ID = GuildRosterController.AddDataLoad(this.LoadEntry);
-            }
+            UpdateLoadEntry();
         }
     }
 }

@@ -44,14 +44,7 @@ namespace MelviVan.WoWGuildRoster.Business
         {
             LoadEntry.LoadTime_Ended = DateTime.UtcNow;
             LoadEntry.LoadStatus_Enum = (this.Status_Errors > 0) ? WGR_LoadStatus.ReloadRequired : WGR_LoadStatus.LoadedSuccessfully;
-            if (LoadEntry.Load_ID > 0)
-            {
-                GuildRosterController.UpdateDataLoad(this.LoadEntry);
-            }
-            else
-            {
-                LoadEntry.Load_ID = GuildRosterController.AddDataLoad(this.LoadEntry);
-            }
+            UpdateLoadEntry();
         }
 
     }
