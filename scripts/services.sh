@@ -49,10 +49,10 @@ wgr_assemble_site() {
     local module="$WGR_SITE/DesktopModules/IXNELIO-WoWGuildRoster"
     rm -rf "$WGR_SITE" && mkdir -p "$module" "$WGR_SITE/bin"
     cp -r "$WGR_ROOT/stubs/dnn-host/." "$WGR_SITE/"
-    find "$WGR_ROOT/004_UI" \( -name '*.ascx' -o -name '*.asmx' -o -name '*.dnn' \) -not -path '*/obj/*' -not -path '*/bin/*' \
+    find "$WGR_ROOT/MelviVan.WoWGuildRoster.UI.DNN" \( -name '*.ascx' -o -name '*.asmx' -o -name '*.dnn' \) -not -path '*/obj/*' -not -path '*/bin/*' \
         -exec cp {} "$module/" \;
     [ -f "$WGR_ROOT/stubs/overlib.js" ] && cp "$WGR_ROOT/stubs/overlib.js" "$module/"
-    cp "$WGR_ROOT"/004_UI/bin/Debug/net48/*.dll "$WGR_SITE/bin/"
+    cp "$WGR_ROOT"/MelviVan.WoWGuildRoster.UI.DNN/bin/Debug/net48/*.dll "$WGR_SITE/bin/"
     cp "$WGR_RUN/wgr.db.config" "$WGR_SITE/"
 }
 
@@ -112,4 +112,4 @@ wgr_stop() {
 }
 
 # The module's install SQL, then the host's
-WGR_SQL_FILES="002_WoWGuildRoster/sql/WoWGuildRoster.sql 004_UI/sql/WoWGuildRoster.DNN.sql stubs/dnn-host/App_Data/host.sql"
+WGR_SQL_FILES="MelviVan.WoWGuildRoster/sql/WoWGuildRoster.sql MelviVan.WoWGuildRoster.UI.DNN/sql/WoWGuildRoster.DNN.sql stubs/dnn-host/App_Data/host.sql"
