@@ -89,10 +89,10 @@ namespace MelviVan.WoWGuildRoster.Business
                         }
                         UpdateLoadEntry();
                     }
-                    catch (Exception eink)
+                    catch (Exception charEx)
                     {
                      	WoWGuildRosterException we = new GuildCharEntryError(
-                            eink,
+                            charEx,
                             -1,
                             this.RosterID,
                             localChar.Char_ID,

@@ -250,7 +250,7 @@ namespace MelviVan.WoWGuildRoster.Business
         }
 
         private int _spec2TopTree; // Second talent specialization's top tree, numbered as Char_Spec_Num
-        public int CharInfo_Spec2_TopTree
+        public int Char_Spec2_TopTree
         {
             get { return _spec2TopTree; }
             set { _spec2TopTree = value; }
@@ -440,7 +440,7 @@ namespace MelviVan.WoWGuildRoster.Business
 		}
 		// Top talent tree of the active talent specialization.
 		public int CharInfo_ActiveSpec_TopTree {
-			get { return (Char_Spec_Active == 2) ? CharInfo_Spec2_TopTree : Char_Spec_Num; }
+			get { return (Char_Spec_Active == 2) ? Char_Spec2_TopTree : Char_Spec_Num; }
 		}
 
 		/// <summary>
@@ -1010,7 +1010,6 @@ namespace MelviVan.WoWGuildRoster.Business
 				Font font4 = new Font("Arial", 10, FontStyle.Bold);
 
 				// Drawings to be used.
-				SolidBrush fgBrush = new SolidBrush(fgColor);
 				SolidBrush nameBrush = new SolidBrush(nameColor);
 				SolidBrush bgBrush = new SolidBrush(bgColor);
 
@@ -1018,7 +1017,6 @@ namespace MelviVan.WoWGuildRoster.Business
 				graph.Clear(fgColor);
 				graph.FillRectangle(bgBrush, 10, 10, 64, 64);
 
-				StringFormat drawFormat = new StringFormat();
 				graph.TextRenderingHint = TextRenderingHint.AntiAlias;
 				graph.DrawString(Char_Name, font1, nameBrush, 10+64, 10);
 				graph.DrawString(Game_Guild_RankName + " of <" + Char_Guild + ">", font2, nameBrush, 10+64+10+10, 10+25);
@@ -1045,8 +1043,8 @@ namespace MelviVan.WoWGuildRoster.Business
 				}
 
 				// Finished!
-				graph.Dispose(); drawFormat.Dispose(); font1.Dispose(); font2.Dispose(); font3.Dispose(); font4.Dispose();
-				fgBrush.Dispose(); nameBrush.Dispose(); bgBrush.Dispose();
+				graph.Dispose(); font1.Dispose(); font2.Dispose(); font3.Dispose(); font4.Dispose();
+				nameBrush.Dispose(); bgBrush.Dispose();
 				return sigGraphic;
 			}
 		}
@@ -1085,7 +1083,7 @@ namespace MelviVan.WoWGuildRoster.Business
 			Char_Spec3_Level = -1;
 			Char_Spec_Active = 1;
 			Char_Spec2_PrimaryTree = "";
-			CharInfo_Spec2_TopTree = -1;
+			Char_Spec2_TopTree = -1;
 			_spec2Tree1Level = _spec2Tree2Level = _spec2Tree3Level = -1;
 			Char_Prof1 = "";
 			Char_Prof1_Level = -1;
@@ -1149,7 +1147,7 @@ namespace MelviVan.WoWGuildRoster.Business
             Char_Spec3_Level = SqlDataUtils.RetrieveDbInt(rosterSrc["char_spec3_level"]);
             Char_Spec_Active = SqlDataUtils.RetrieveDbInt(rosterSrc["char_spec_active"]);
             Char_Spec2_PrimaryTree = SqlDataUtils.RetrieveDbString(rosterSrc["char_spec2_primary_tree"]);
-            CharInfo_Spec2_TopTree = SqlDataUtils.RetrieveDbInt(rosterSrc["char_spec2_top_tree"]);
+            Char_Spec2_TopTree = SqlDataUtils.RetrieveDbInt(rosterSrc["char_spec2_top_tree"]);
             _spec2Tree1Level = SqlDataUtils.RetrieveDbInt(rosterSrc["char_spec2_tree1_level"]);
             _spec2Tree2Level = SqlDataUtils.RetrieveDbInt(rosterSrc["char_spec2_tree2_level"]);
             _spec2Tree3Level = SqlDataUtils.RetrieveDbInt(rosterSrc["char_spec2_tree3_level"]);

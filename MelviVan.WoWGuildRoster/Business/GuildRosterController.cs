@@ -272,11 +272,7 @@ namespace MelviVan.WoWGuildRoster.Business
 
         public static GuildRoster GetRoster_DB(int rosterID)
         {
-            string DebugInfo = "MelviVan.WoWGuildRoster.Business.GetRoster_DB(" + rosterID.ToString() + ")";
-
-            GuildRoster objGuildRoster = GuildRosterController.DbProvider.GetRoster(rosterID);
-
-            return objGuildRoster;
+            return GuildRosterController.DbProvider.GetRoster(rosterID);
         }
 
         public static int AddRoster(GuildRoster objGuildRoster)
@@ -516,7 +512,6 @@ namespace MelviVan.WoWGuildRoster.Business
             DataRow[] drGRankEntries = GuildRosterController.LocalGuildRankNames.Select(strGRankEntry, strGRankSortOpt);
             foreach (DataRow drGRankEntry in drGRankEntries)
             {
-                DataRow[] drChildCharEntries = drGRankEntry.GetChildRows("GuildRankCharEntries");
                 foreach (DataRow drCharEntry in drGRankEntry.GetChildRows("GuildRankCharEntries"))
                 {
                     tblResult.ImportRow(drCharEntry);

@@ -580,7 +580,7 @@ namespace MelviVan.WoWGuildRoster.Data
                     throw new NoConnectStringValueSpecified();
                 }
                 
-                int iResult = SqlHelper.ExecuteNonQuery(ConnectionString,
+                SqlHelper.ExecuteNonQuery(ConnectionString,
                     DatabaseOwner + ObjectQualifier + "IXNELIO_WGR_DeleteRosterModule_ByRoster",
                     RosterID);
             }
@@ -607,7 +607,7 @@ namespace MelviVan.WoWGuildRoster.Data
                     throw new NoConnectStringValueSpecified();
                 }
                 
-                int iResult = SqlHelper.ExecuteNonQuery(ConnectionString,
+                SqlHelper.ExecuteNonQuery(ConnectionString,
                     DatabaseOwner + ObjectQualifier + "IXNELIO_WGR_ProcessCharEntries_ClearProcessed_ByTimestamp",
                     RosterID, LoadTimeStart);
             }
@@ -635,7 +635,7 @@ namespace MelviVan.WoWGuildRoster.Data
                     throw new NoConnectStringValueSpecified();
                 }
                 
-                int iResult = SqlHelper.ExecuteNonQuery(ConnectionString,
+                SqlHelper.ExecuteNonQuery(ConnectionString,
                     DatabaseOwner + ObjectQualifier + "IXNELIO_WGR_ProcessCharEntries_ClearProcessed_ByLoad",
                     RosterID, LoadID);
             }
@@ -660,7 +660,7 @@ namespace MelviVan.WoWGuildRoster.Data
                     throw new NoConnectStringValueSpecified();
                 }
                 
-                int iResult = SqlHelper.ExecuteNonQuery(ConnectionString,
+                SqlHelper.ExecuteNonQuery(ConnectionString,
                     DatabaseOwner + ObjectQualifier + "IXNELIO_WGR_ProcessCharEntries_MarkForReload",
                     RosterID);
             }
@@ -702,7 +702,7 @@ namespace MelviVan.WoWGuildRoster.Data
         protected List<GuildEntry> GetCharEntries(bool currentEntriesOnly, int RosterID, int LevelRange_Min, int LevelRange_Max)
         {
             string sprocName;
-            List<GuildEntry> enchLst = new List<GuildEntry>();
+            List<GuildEntry> entryLst = new List<GuildEntry>();
 
             try
             {
@@ -747,8 +747,8 @@ namespace MelviVan.WoWGuildRoster.Data
                 {
                     foreach (DataRow drEntry in dsEntries.Tables[0].Rows)
                     {
-                        GuildEntry ench = new GuildEntry(drEntry);
-                        enchLst.Add(ench);
+                        GuildEntry entry = new GuildEntry(drEntry);
+                        entryLst.Add(entry);
                     }
                 }
 
@@ -759,7 +759,7 @@ namespace MelviVan.WoWGuildRoster.Data
                 WGRError.WriteExceptionToDB();
             }
 
-            return enchLst;
+            return entryLst;
         }
 
 
@@ -771,7 +771,7 @@ namespace MelviVan.WoWGuildRoster.Data
         /// <returns>Returns a list of GuildEntry objects</returns>
         public override List<GuildEntry> GetCharEntries_Alts(int mainCharID)
         {
-            List<GuildEntry> enchLst = new List<GuildEntry>();
+            List<GuildEntry> entryLst = new List<GuildEntry>();
 
             try
             {
@@ -797,8 +797,8 @@ namespace MelviVan.WoWGuildRoster.Data
                 {
                     foreach (DataRow drEntry in dsEntries.Tables[0].Rows)
                     {
-                        GuildEntry ench = new GuildEntry(drEntry);
-                        enchLst.Add(ench);
+                        GuildEntry entry = new GuildEntry(drEntry);
+                        entryLst.Add(entry);
                     }
                 }
 
@@ -809,7 +809,7 @@ namespace MelviVan.WoWGuildRoster.Data
                 WGRError.WriteExceptionToDB();
             }
 
-            return enchLst;
+            return entryLst;
         }
 
 
@@ -2021,7 +2021,7 @@ namespace MelviVan.WoWGuildRoster.Data
                     throw new NoConnectStringValueSpecified();
                 }
                 
-                int retVal = SqlHelper.ExecuteNonQuery(ConnectionString,
+                SqlHelper.ExecuteNonQuery(ConnectionString,
                     DatabaseOwner + ObjectQualifier + "IXNELIO_WGR_AddError",
                   SqlDataUtils.ValidateDbValue(error.LoadID),
                   SqlDataUtils.ValidateDbValue(error.RosterID),

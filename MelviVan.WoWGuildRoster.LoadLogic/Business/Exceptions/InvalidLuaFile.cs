@@ -22,7 +22,7 @@ namespace MelviVan.WoWGuildRoster.Business.Exceptions
         {
             get
             {
-                return "Invalid LUA File Uploaded: The uploaded LUA file did not contain the requested server (" + _server + ").";
+                return MessagePrefix + "The uploaded LUA file did not contain the requested server (" + _server + ").";
             }
         }
     }
@@ -40,7 +40,7 @@ namespace MelviVan.WoWGuildRoster.Business.Exceptions
         {
             get
             {
-                return "Invalid LUA File Uploaded: The uploaded LUA file did not contain the requested guild (" + _guild + ").";
+                return MessagePrefix + "The uploaded LUA file did not contain the requested guild (" + _guild + ").";
             }
         }
     }
@@ -60,7 +60,7 @@ namespace MelviVan.WoWGuildRoster.Business.Exceptions
         {
             get
             {
-                return "Invalid LUA File Uploaded: The uploaded LUA file did not contain the requested server/guild combination (" + _server + "/ " + _guild +  ").";
+                return MessagePrefix + "The uploaded LUA file did not contain the requested server/guild combination (" + _server + "/ " + _guild +  ").";
             }
         }
     }
@@ -71,7 +71,7 @@ namespace MelviVan.WoWGuildRoster.Business.Exceptions
         {
             get
             {
-                return "Invalid LUA File Uploaded: The uploaded LUA file did not contain a CAPTURE block.";
+                return MessagePrefix + "The uploaded LUA file did not contain a CAPTURE block.";
             }
         }
     }
@@ -82,7 +82,7 @@ namespace MelviVan.WoWGuildRoster.Business.Exceptions
         {
             get
             {
-                return "Invalid LUA File Uploaded: The uploaded LUA file did not contain a GB_DATA block.";
+                return MessagePrefix + "The uploaded LUA file did not contain a GB_DATA block.";
             }
         }
     }

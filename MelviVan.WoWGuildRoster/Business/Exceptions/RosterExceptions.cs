@@ -32,7 +32,7 @@ namespace MelviVan.WoWGuildRoster.Business.Exceptions
         {
             get
             {
-                return "Roster Error: Row passed to Runtime was not found in database (" + RosterID + ")"; 
+                return MessagePrefix + "Row passed to Runtime was not found in database (" + RosterID + ")"; 
             }
         }
     }
