@@ -17,7 +17,6 @@ using DotNetNuke.Services.Exceptions;
 using DotNetNuke.Services.Localization;
 using MelviVan.WoWGuildRoster.Business;
 using MelviVan.WoWGuildRoster.Business.Exceptions;
-using DR = MelviVan.WoWGuildRoster.Business;
 
 namespace MelviVan.WoWGuildRoster.UI.DNN
 {
@@ -126,7 +125,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                 }
                 catch
                 {
-                    drpDisplayType.Items.FindByValue("GuildClasses").Selected = true;
+                    drpDisplayType.Items.FindByValue(WGRDnnConstants.ROSTER_DISPLAYTYPE_ALL_CLASSES).Selected = true;
                 }
             }
         }
@@ -152,7 +151,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                 }
                 catch (Exception e)
                 {
-                    WGRGeneralError x = new WGRGeneralError(e, _className + "SelectedClass(" + value.ToString() + ")");
+                    WGRGeneralError x = new WGRGeneralError(e, _className + "SelectedClass(" + value + ")");
                     x.WriteExceptionToDB();
                     drpClassSelection.Items.FindByValue("").Selected = true;
                 }
@@ -180,7 +179,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                 }
                 catch (Exception e)
                 {
-                    WGRGeneralError x = new WGRGeneralError(e, _className + "SelectedProfession(" + value.ToString() + ")");
+                    WGRGeneralError x = new WGRGeneralError(e, _className + "SelectedProfession(" + value + ")");
                     x.WriteExceptionToDB();
                     drpProfSelection.Items.FindByValue("").Selected = true;
                 }
@@ -208,7 +207,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                 }
                 catch (Exception e)
                 {
-                    WGRGeneralError x = new WGRGeneralError(e, _className + "SelectedReputation(" + value.ToString() + ")");
+                    WGRGeneralError x = new WGRGeneralError(e, _className + "SelectedReputation(" + value + ")");
                     x.WriteExceptionToDB();
                     drpRepSelection.Items.FindByValue("").Selected = true;
                 }
@@ -236,7 +235,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                 }
                 catch (Exception e)
                 {
-                    WGRGeneralError x = new WGRGeneralError(e, _className + "SelectedGuildRank(" + value.ToString() + ")");
+                    WGRGeneralError x = new WGRGeneralError(e, _className + "SelectedGuildRank(" + value + ")");
                     x.WriteExceptionToDB();
                     drpGuildRankSelection.Items.FindByValue("").Selected = true;
                 }
@@ -301,7 +300,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                 {
                     if (_oItem.Selected)
                     {
-                        ret_val = ret_val + _oItem.Value.ToString() + ";";
+                        ret_val = ret_val + _oItem.Value + ";";
                     }
                 }
                 return ret_val;
@@ -335,7 +334,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                 {
                     if (_oItem.Selected)
                     {
-                        ret_val = ret_val + _oItem.Value.ToString() + ";";
+                        ret_val = ret_val + _oItem.Value + ";";
                     }
                 }
                 return ret_val;
@@ -398,84 +397,82 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
             {
                 if (Page.IsPostBack == false)
                 {
-                    String VersionNumber = DnnGuildRosterController.VersionNumber;
-
                     BindRoles();
 
-                    if (Settings.Contains("OfficerRoles"))
-                        OfficerRoles = (String)Settings["OfficerRoles"];
+                    if (Settings.Contains(WGRDnnConstants.SETTING_OFFICER_ROLES))
+                        OfficerRoles = (String)Settings[WGRDnnConstants.SETTING_OFFICER_ROLES];
                     else
                         OfficerRoles = PortalSettings.AdministratorRoleId.ToString();
 
-                    if (Settings.Contains("MemberRoles"))
-                        MemberRoles = (String)Settings["MemberRoles"];
+                    if (Settings.Contains(WGRDnnConstants.SETTING_MEMBER_ROLES))
+                        MemberRoles = (String)Settings[WGRDnnConstants.SETTING_MEMBER_ROLES];
                     else
                         MemberRoles = PortalSettings.AdministratorRoleId.ToString();
                     
-                    if (Settings.Contains("DisplayTestingMode"))
-                        TestDisplay = Convert.ToBoolean(Settings["DisplayTestingMode"].ToString());
+                    if (Settings.Contains(WGRDnnConstants.SETTING_DISPLAY_TESTING_MODE))
+                        TestDisplay = Convert.ToBoolean(Settings[WGRDnnConstants.SETTING_DISPLAY_TESTING_MODE].ToString());
                     else
                         TestDisplay = false;
                     
-                    if (Settings.Contains("LinesPerPage"))
-                        EntriesPerPage = Settings["LinesPerPage"].ToString();
+                    if (Settings.Contains(WGRDnnConstants.SETTING_LINES_PER_PAGE))
+                        EntriesPerPage = Settings[WGRDnnConstants.SETTING_LINES_PER_PAGE].ToString();
                     else
-                        EntriesPerPage = "10";
+                        EntriesPerPage = WGRDnnConstants.SETTING_DEFAULT_LINES_PER_PAGE.ToString();
 
-                    if (Settings.Contains("ListsPerRow"))
-                        ListsPerRow = Settings["ListsPerRow"].ToString();
+                    if (Settings.Contains(WGRDnnConstants.SETTING_LISTS_PER_ROW))
+                        ListsPerRow = Settings[WGRDnnConstants.SETTING_LISTS_PER_ROW].ToString();
                     else
-                        ListsPerRow = "3";
+                        ListsPerRow = WGRDnnConstants.SETTING_DEFAULT_LISTS_PER_ROW.ToString();
 
-                    if (Settings.Contains("RosterDisplayType"))
-                        DisplayType = Settings["RosterDisplayType"].ToString();
+                    if (Settings.Contains(WGRDnnConstants.SETTING_DISPLAY_TYPE))
+                        DisplayType = Settings[WGRDnnConstants.SETTING_DISPLAY_TYPE].ToString();
                     else
-                        DisplayType = "GuildClasses";
+                        DisplayType = WGRDnnConstants.ROSTER_DISPLAYTYPE_ALL_CLASSES;
 
-                    if (Settings.Contains("RosterDisplayClass"))
-                        SelectedClass = Settings["RosterDisplayClass"].ToString();
+                    if (Settings.Contains(WGRDnnConstants.SETTING_DISPLAY_CLASS))
+                        SelectedClass = Settings[WGRDnnConstants.SETTING_DISPLAY_CLASS].ToString();
                     else
                         SelectedClass = "";
 
-                    if (Settings.Contains("RosterDisplayProf"))
-                        SelectedProfession = Settings["RosterDisplayProf"].ToString();
+                    if (Settings.Contains(WGRDnnConstants.SETTING_DISPLAY_PROF))
+                        SelectedProfession = Settings[WGRDnnConstants.SETTING_DISPLAY_PROF].ToString();
                     else
                         SelectedProfession = "";
 
-                    if (Settings.Contains("RosterDisplayRep"))
-                        SelectedReputation = Settings["RosterDisplayRep"].ToString();
+                    if (Settings.Contains(WGRDnnConstants.SETTING_DISPLAY_REPUTATION))
+                        SelectedReputation = Settings[WGRDnnConstants.SETTING_DISPLAY_REPUTATION].ToString();
                     else
                         SelectedReputation = "";
 
-                    if (Settings.Contains("RosterDisplayRank"))
-                        SelectedGuildRank = Settings["RosterDisplayRank"].ToString();
+                    if (Settings.Contains(WGRDnnConstants.SETTING_DISPLAY_RANK))
+                        SelectedGuildRank = Settings[WGRDnnConstants.SETTING_DISPLAY_RANK].ToString();
                     else
                         SelectedGuildRank = "";
 
-                    if (Settings.Contains("RosterDisplayMaxLevel"))
-                        MaxLevelRange = Settings["RosterDisplayMaxLevel"].ToString();
+                    if (Settings.Contains(WGRDnnConstants.SETTING_DISPLAY_MAXLEVEL))
+                        MaxLevelRange = Settings[WGRDnnConstants.SETTING_DISPLAY_MAXLEVEL].ToString();
                     else
-                        MaxLevelRange = "80";
+                        MaxLevelRange = WGRDnnConstants.SETTING_DEFAULT_MAXLEVEL.ToString();
 
-                    if (Settings.Contains("RosterDisplayMinLevel"))
-                        MinLevelRange = Settings["RosterDisplayMinLevel"].ToString();
+                    if (Settings.Contains(WGRDnnConstants.SETTING_DISPLAY_MINLEVEL))
+                        MinLevelRange = Settings[WGRDnnConstants.SETTING_DISPLAY_MINLEVEL].ToString();
                     else
-                        MinLevelRange = "1";
+                        MinLevelRange = WGRDnnConstants.SETTING_DEFAULT_MINLEVEL.ToString();
 
-                    if (Settings.Contains("RosterDisplayMaxGRank"))
-                        MaxGRankRange = Settings["RosterDisplayMaxGRank"].ToString();
+                    if (Settings.Contains(WGRDnnConstants.SETTING_DISPLAY_MAXGRANK))
+                        MaxGRankRange = Settings[WGRDnnConstants.SETTING_DISPLAY_MAXGRANK].ToString();
                     else
-                        MaxGRankRange = "10";
+                        MaxGRankRange = WGRDnnConstants.SETTING_DEFAULT_MAXGRANK.ToString();
 
-                    if (Settings.Contains("RosterDisplayMinGRank"))
-                        MinGRankRange = Settings["RosterDisplayMinGRank"].ToString();
+                    if (Settings.Contains(WGRDnnConstants.SETTING_DISPLAY_MINGRANK))
+                        MinGRankRange = Settings[WGRDnnConstants.SETTING_DISPLAY_MINGRANK].ToString();
                     else
-                        MinGRankRange = "0";
+                        MinGRankRange = WGRDnnConstants.SETTING_DEFAULT_MINGRANK.ToString();
 
-                    if (Settings.Contains("ShowMainsOnly"))
+                    if (Settings.Contains(WGRDnnConstants.SETTING_MAINS_ONLY))
                     {
                         Int32 _int = 0;
-                        if (Int32.TryParse(Settings["ShowMainsOnly"].ToString(), out _int))
+                        if (Int32.TryParse(Settings[WGRDnnConstants.SETTING_MAINS_ONLY].ToString(), out _int))
                         {
                             ShowMainsOnly = _int == 1 ? true : false;
                         }
@@ -489,10 +486,10 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                         ShowMainsOnly = false;
                     }
 
-                    if (Settings.Contains("ShowArmoryStyleColsOnly"))
+                    if (Settings.Contains(WGRDnnConstants.SETTING_ARMORY_STYLE_COLS))
                     {
                         Int32 _int = 0;
-                        if (Int32.TryParse(Settings["ShowArmoryStyleColsOnly"].ToString(), out _int))
+                        if (Int32.TryParse(Settings[WGRDnnConstants.SETTING_ARMORY_STYLE_COLS].ToString(), out _int))
                         {
                             ArmoryStyleCols = _int == 1 ? true : false;
                         }
@@ -507,7 +504,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                     }
 
                     List<GuildRoster> _listAllRosters = GuildRosterController.GetRosters();
-                    List<GuildRosterModule> _listCurRosters = DR.DnnGuildRosterController.GetRostersByModule(this.ModuleId, this.PortalId);
+                    List<GuildRosterModule> _listCurRosters = DnnGuildRosterController.GetRostersByModule(this.ModuleId, this.PortalId);
                     List<GuildRosterModule> _listReturn = new List<GuildRosterModule>();
 
                     foreach (GuildRoster _gr in _listAllRosters)
@@ -554,24 +551,24 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 
                 ModuleController _obj_controller = new ModuleController();
 
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "OfficerRoles", OfficerRoles);
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "MemberRoles", MemberRoles);
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "DisplayTestingMode", TestDisplay.ToString());
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "LinesPerPage", EntriesPerPage.ToString());
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "ListsPerRow", ListsPerRow.ToString());
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "RosterDisplayType", DisplayType.ToString());
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "RosterDisplayClass", SelectedClass.ToString());
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "RosterDisplayProf", SelectedProfession.ToString());
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "RosterDisplayRep", SelectedReputation.ToString());
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "RosterDisplayRank", SelectedGuildRank.ToString());
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "ShowMainsOnly", (ShowMainsOnly ? "1" : "0"));
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "ShowArmoryStyleColsOnly", (ArmoryStyleCols ? "1" : "0"));
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "RosterDisplayMaxLevel", MaxLevelRange.ToString());
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "RosterDisplayMinLevel", MinLevelRange.ToString());
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "RosterDisplayMaxGRank", MaxGRankRange.ToString());
-                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, "RosterDisplayMinGRank", MinGRankRange.ToString());
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_OFFICER_ROLES, OfficerRoles);
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_MEMBER_ROLES, MemberRoles);
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_DISPLAY_TESTING_MODE, TestDisplay.ToString());
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_LINES_PER_PAGE, EntriesPerPage);
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_LISTS_PER_ROW, ListsPerRow);
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_DISPLAY_TYPE, DisplayType);
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_DISPLAY_CLASS, SelectedClass);
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_DISPLAY_PROF, SelectedProfession);
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_DISPLAY_REPUTATION, SelectedReputation);
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_DISPLAY_RANK, SelectedGuildRank);
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_MAINS_ONLY, (ShowMainsOnly ? "1" : "0"));
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_ARMORY_STYLE_COLS, (ArmoryStyleCols ? "1" : "0"));
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_DISPLAY_MAXLEVEL, MaxLevelRange);
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_DISPLAY_MINLEVEL, MinLevelRange);
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_DISPLAY_MAXGRANK, MaxGRankRange);
+                _obj_controller.UpdateTabModuleSetting(this.TabModuleId, WGRDnnConstants.SETTING_DISPLAY_MINGRANK, MinGRankRange);
 
-                List<GuildRosterModule> _listCurRosters = DR.DnnGuildRosterController.GetRostersByModule(this.ModuleId, this.PortalId);
+                List<GuildRosterModule> _listCurRosters = DnnGuildRosterController.GetRostersByModule(this.ModuleId, this.PortalId);
                 foreach (DataGridItem _dgi in dgRosterList.Items)
                 {
                     //To avoid the editing and header rows, we just skip anything that
@@ -592,11 +589,11 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                             if (_showGuild) //Checked and should display
                             {
                                 GuildRosterModule _grm = new GuildRosterModule(this.ModuleId, this.PortalId, _rosterID, _guildName, _allowLUA);
-                                DR.DnnGuildRosterController.AddRosterModuleEntry(_grm);
+                                DnnGuildRosterController.AddRosterModuleEntry(_grm);
                             }
                             else //Not Checked and should delete
                             {
-                                DR.DnnGuildRosterController.DeleteRosterModuleEntry(this.ModuleId, this.PortalId, _rosterID);
+                                DnnGuildRosterController.DeleteRosterModuleEntry(this.ModuleId, this.PortalId, _rosterID);
                             }
                         }
                         catch
@@ -607,7 +604,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                     }
                 }
 
-                DR.GuildRosterController.ForceLocalCacheRefresh();
+                GuildRosterController.ForceLocalCacheRefresh();
                 Response.Redirect(Globals.NavigateURL(), true);
             }
             catch (Exception exc) //Module failed to load
@@ -673,17 +670,17 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
         {
             try
             {
-                ListItem li_DisplayType_GuildClasses = new ListItem("Guild Classes (All Classes)", "GuildClasses");
-                ListItem li_DisplayType_GuildProfessions = new ListItem("Guild Professions (All Profs)", "GuildProfessions");
-                ListItem li_DisplayType_GuildClassOne = new ListItem("Class Listing (Single Class)", "GuildClassOne");
-                ListItem li_DisplayType_GuildProfessionOne = new ListItem("Profession Listing (Single Prof)", "GuildProfessionOne");
-                ListItem li_DisplayType_GuildRanks = new ListItem("Guild Rank Listing (All Ranks)", "GuildRanks");
-                ListItem li_DisplayType_GuildRankOne = new ListItem("Guild Rank Listing (Single Rank)", "GuildRankOne");
-                ListItem li_DisplayType_GuildByLevelAll = new ListItem("Level Listing (All Levels)", "GuildByLevelAll");
-                ListItem li_DisplayType_GuildByLevelRange = new ListItem("Level Listing (Level Range - By Level)", "GuildByLevelRange");
-                ListItem li_DisplayType_GuildByLevelRangeAlpha = new ListItem("Level Listing (Level Range - Alphabetical)", "GuildByLevelRangeAlpha");
-                ListItem li_DisplayType_GuildByRanksAll = new ListItem("Guild Ranks (All Ranks)", "GuildByRanksAll");
-                ListItem li_DisplayType_GuildByRanksRange = new ListItem("Guild Ranks (Rank Range)", "GuildByRanksRange");
+                ListItem li_DisplayType_GuildClasses = new ListItem("Guild Classes (All Classes)", WGRDnnConstants.ROSTER_DISPLAYTYPE_ALL_CLASSES);
+                ListItem li_DisplayType_GuildProfessions = new ListItem("Guild Professions (All Profs)", WGRDnnConstants.ROSTER_DISPLAYTYPE_ALL_PROFS);
+                ListItem li_DisplayType_GuildClassOne = new ListItem("Class Listing (Single Class)", WGRDnnConstants.ROSTER_DISPLAYTYPE_ONE_CLASS);
+                ListItem li_DisplayType_GuildProfessionOne = new ListItem("Profession Listing (Single Prof)", WGRDnnConstants.ROSTER_DISPLAYTYPE_ONE_PROF);
+                ListItem li_DisplayType_GuildRanks = new ListItem("Guild Rank Listing (All Ranks)", WGRDnnConstants.ROSTER_DISPLAYTYPE_ALL_RANKS);
+                ListItem li_DisplayType_GuildRankOne = new ListItem("Guild Rank Listing (Single Rank)", WGRDnnConstants.ROSTER_DISPLAYTYPE_ONE_RANK);
+                ListItem li_DisplayType_GuildByLevelAll = new ListItem("Level Listing (All Levels)", WGRDnnConstants.ROSTER_DISPLAYTYPE_BY_LEVEL_ALL);
+                ListItem li_DisplayType_GuildByLevelRange = new ListItem("Level Listing (Level Range - By Level)", WGRDnnConstants.ROSTER_DISPLAYTYPE_BY_LEVEL_RANGE);
+                ListItem li_DisplayType_GuildByLevelRangeAlpha = new ListItem("Level Listing (Level Range - Alphabetical)", WGRDnnConstants.ROSTER_DISPLAYTYPE_BY_LEVEL_RANGE_ALPHA);
+                ListItem li_DisplayType_GuildByRanksAll = new ListItem("Guild Ranks (All Ranks)", WGRDnnConstants.ROSTER_DISPLAYTYPE_BY_RANKS_ALL);
+                ListItem li_DisplayType_GuildByRanksRange = new ListItem("Guild Ranks (Rank Range)", WGRDnnConstants.ROSTER_DISPLAYTYPE_BY_RANKS_RANGE);
 
                 drpDisplayType.Items.Add(li_DisplayType_GuildRanks);
                 drpDisplayType.Items.Add(li_DisplayType_GuildClasses);
@@ -697,7 +694,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                 drpDisplayType.Items.Add(li_DisplayType_GuildRankOne);
                 drpDisplayType.Items.Add(li_DisplayType_GuildProfessionOne);
                 drpDisplayType.ClearSelection();
-                drpDisplayType.Items.FindByValue("GuildClasses").Selected = true;
+                drpDisplayType.Items.FindByValue(WGRDnnConstants.ROSTER_DISPLAYTYPE_ALL_CLASSES).Selected = true;
             }
             catch
             {
@@ -806,21 +803,21 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 
             switch(DisplayType)
             {
-                case "GuildClassOne":
+                case WGRDnnConstants.ROSTER_DISPLAYTYPE_ONE_CLASS:
                     drpClassSelection.Visible = true;
                     break;
-                case "GuildProfessionOne":
+                case WGRDnnConstants.ROSTER_DISPLAYTYPE_ONE_PROF:
                     drpProfSelection.Visible = true;
                     break;
-                case "GuildRankOne":
+                case WGRDnnConstants.ROSTER_DISPLAYTYPE_ONE_RANK:
                     drpGuildRankSelection.Visible = true;
                     break;
-                case "GuildByRanksRange":
+                case WGRDnnConstants.ROSTER_DISPLAYTYPE_BY_RANKS_RANGE:
                     pnlGRankRange.Visible = true;
                     EnableGRankRangeValidators(true);
                     break;
-                case "GuildByLevelRange":
-                case "GuildByLevelRangeAlpha":
+                case WGRDnnConstants.ROSTER_DISPLAYTYPE_BY_LEVEL_RANGE:
+                case WGRDnnConstants.ROSTER_DISPLAYTYPE_BY_LEVEL_RANGE_ALPHA:
                     pnlLevelRange.Visible = true;
                     EnableLevelRangeValidators(true);
                     break;

@@ -65,10 +65,10 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 
             try
             {
-                int dnnPortalID = -1;
-                int.TryParse(contextKey, out dnnPortalID);
+                int dnnModuleID = -1;
+                int.TryParse(contextKey, out dnnModuleID);
 
-                charEntries = DnnGuildRosterController.GetDropDowns_MainChars(dnnPortalID, prefixText, count);
+                charEntries = DnnGuildRosterController.GetDropDowns_MainChars(dnnModuleID, prefixText, count);
             }
             catch
             {

@@ -51,7 +51,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 						return true;
 					}
 
-					return Convert.ToBoolean(ViewState["IXNELIO_WGR_IsInMemberRole"].ToString());
+					return Convert.ToBoolean(ViewState[WGRDnnConstants.VIEWSTATE_IS_IN_MEMBER_ROLE].ToString());
 				}
 				catch
 				{
@@ -66,7 +66,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 			{
 				try
 				{
-					return Convert.ToBoolean(ViewState["IXNELIO_WGR_IsInOfficerRole"].ToString());
+					return Convert.ToBoolean(ViewState[WGRDnnConstants.VIEWSTATE_IS_IN_OFFICER_ROLE].ToString());
 				}
 				catch
 				{
@@ -119,9 +119,9 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 		{
 			get
 			{
-				if (Settings.Contains("OfficerRoles"))
+				if (Settings.Contains(WGRDnnConstants.SETTING_OFFICER_ROLES))
 				{
-					return Settings["OfficerRoles"].ToString().Split(';');
+					return Settings[WGRDnnConstants.SETTING_OFFICER_ROLES].ToString().Split(';');
 				}
 				else
 				{
@@ -134,9 +134,9 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 		{
 			get
 			{
-				if (Settings.Contains("MemberRoles"))
+				if (Settings.Contains(WGRDnnConstants.SETTING_MEMBER_ROLES))
 				{
-					return Settings["MemberRoles"].ToString().Split(';');
+					return Settings[WGRDnnConstants.SETTING_MEMBER_ROLES].ToString().Split(';');
 				}
 				else
 				{
@@ -149,11 +149,11 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 		{
 			get
 			{
-				if (Settings.Contains("DisplayTestingMode"))
+				if (Settings.Contains(WGRDnnConstants.SETTING_DISPLAY_TESTING_MODE))
 				{
 					try
 					{
-						return Convert.ToBoolean(Settings["DisplayTestingMode"].ToString());
+						return Convert.ToBoolean(Settings[WGRDnnConstants.SETTING_DISPLAY_TESTING_MODE].ToString());
 					}
 					catch
 					{
@@ -499,7 +499,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 		protected bool Primary_Char
 		{
 			get { return cbPrimary_Char.Checked; }
-			set { cbPrimary_Char.Checked = (bool)value; }
+			set { cbPrimary_Char.Checked = value; }
 		}
 
 		protected string Alt_to_Main_String
@@ -624,8 +624,6 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 
 		protected WGR.GuildEntry GetCharacterData()
 		{
-			WGR.GuildEntry charEntry = new WGR.GuildEntry();
-
 			if (!Null.IsNull(Char_ID))
 			{
 				return GuildRosterController.GetCharEntry(Char_ID);
@@ -749,8 +747,8 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 				}
 			}
 
-			ViewState["IXNELIO_WGR_IsInMemberRole"] = memberRoleBool.ToString();
-			ViewState["IXNELIO_WGR_IsInOfficerRole"] = officerRoleBool.ToString();
+			ViewState[WGRDnnConstants.VIEWSTATE_IS_IN_MEMBER_ROLE] = memberRoleBool.ToString();
+			ViewState[WGRDnnConstants.VIEWSTATE_IS_IN_OFFICER_ROLE] = officerRoleBool.ToString();
 		}
 
 		private void TrimVisibility()
@@ -999,9 +997,9 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 				this.hlProf_TalentNumb2.Text = charEntry.CharInfo_Spec2Numbers;
 				this.hlProf_TalentNumb2.NavigateUrl = charEntry.ArmoryLink_Talents;
 				this.hlProf_TalentNumb2.Target = "ArmoryInfo";
-				if (charEntry.CharInfo_Spec2_TopTree > 0)
+				if (charEntry.Char_Spec2_TopTree > 0)
 				{
-					this.imgSpec2Image.ImageUrl = "images/IconSmall_" + charEntry.Char_Class.ToLower() + "-" + charEntry.CharInfo_Spec2_TopTree.ToString() + ".png";
+					this.imgSpec2Image.ImageUrl = "images/IconSmall_" + charEntry.Char_Class.ToLower() + "-" + charEntry.Char_Spec2_TopTree.ToString() + ".png";
 				}
 				else
 				{
@@ -1121,7 +1119,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 						this.lblStat_Health.Visible = true;
 						break;
 					case "SecondBarTotal":
-						this.lblStat_SecondaryLabel.Text = charStat.Stat_Value_str.ToString();
+						this.lblStat_SecondaryLabel.Text = charStat.Stat_Value_str;
 						this.lblStat_Secondary.Text = charStat.Stat_Value_int.ToString();
 						if (this.lblStat_SecondaryLabel.Text.ToLower() == "mana" || this.lblStat_SecondaryLabel.Text.ToLower() == "energy")
 						{
@@ -1536,7 +1534,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 						switch (charStat.Stat_Entry)
 						{
 							case "TeamName":
-								this.lbl2v2Name_value.Text = charStat.Stat_Value_str.ToString();
+								this.lbl2v2Name_value.Text = charStat.Stat_Value_str;
 								break;
 							case "TeamRanking":
 								if (charStat.Stat_Value_int == 0)
@@ -1552,10 +1550,10 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 								this.lbl2v2Rate_value.Text = charStat.Stat_Value_int.ToString();
 								break;
 							case "WinsGamesWeek":
-								this.lbl2v2GaWW_value.Text = charStat.Stat_Value_str.ToString();
+								this.lbl2v2GaWW_value.Text = charStat.Stat_Value_str;
 								break;
 							case "WinsGamesSeason":
-								this.lbl2v2GaWS_value.Text = charStat.Stat_Value_str.ToString();
+								this.lbl2v2GaWS_value.Text = charStat.Stat_Value_str;
 								break;
 						}
 						break;
@@ -1565,7 +1563,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 						switch (charStat.Stat_Entry)
 						{
 							case "TeamName":
-								this.lbl3v3Name_value.Text = charStat.Stat_Value_str.ToString();
+								this.lbl3v3Name_value.Text = charStat.Stat_Value_str;
 								break;
 							case "TeamRanking":
 								if (charStat.Stat_Value_int == 0)
@@ -1581,10 +1579,10 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 								this.lbl3v3Rate_value.Text = charStat.Stat_Value_int.ToString();
 								break;
 							case "WinsGamesWeek":
-								this.lbl3v3GaWW_value.Text = charStat.Stat_Value_str.ToString();
+								this.lbl3v3GaWW_value.Text = charStat.Stat_Value_str;
 								break;
 							case "WinsGamesSeason":
-								this.lbl3v3GaWS_value.Text = charStat.Stat_Value_str.ToString();
+								this.lbl3v3GaWS_value.Text = charStat.Stat_Value_str;
 								break;
 						}
 						break;
@@ -1594,7 +1592,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 						switch (charStat.Stat_Entry)
 						{
 							case "TeamName":
-								this.lbl5v5Name_value.Text = charStat.Stat_Value_str.ToString();
+								this.lbl5v5Name_value.Text = charStat.Stat_Value_str;
 								break;
 							case "TeamRanking":
 								if (charStat.Stat_Value_int == 0)
@@ -1610,10 +1608,10 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 								this.lbl5v5Rate_value.Text = charStat.Stat_Value_int.ToString();
 								break;
 							case "WinsGamesWeek":
-								this.lbl5v5GaWW_value.Text = charStat.Stat_Value_str.ToString();
+								this.lbl5v5GaWW_value.Text = charStat.Stat_Value_str;
 								break;
 							case "WinsGamesSeason":
-								this.lbl5v5GaWS_value.Text = charStat.Stat_Value_str.ToString();
+								this.lbl5v5GaWS_value.Text = charStat.Stat_Value_str;
 								break;
 						}
 						break;

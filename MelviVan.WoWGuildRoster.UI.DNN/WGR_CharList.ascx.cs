@@ -17,6 +17,7 @@ using DotNetNuke.Security;
 using DotNetNuke.Security.Roles;
 using DotNetNuke.Services.Localization;
 using DotNetNuke.Framework;
+using MelviVan.WoWGuildRoster.Business;
 
 namespace MelviVan.WoWGuildRoster.UI.DNN {
 	public partial class WGR_CharList :PortalModuleBase {
@@ -74,7 +75,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN {
 				try {
 					return int.Parse(lblRowsize.Text);
 				} catch {
-					return 10;
+					return WGRDnnConstants.SETTING_DEFAULT_LINES_PER_PAGE;
 				}
 
 			}
@@ -89,12 +90,12 @@ namespace MelviVan.WoWGuildRoster.UI.DNN {
 		public int MinLevel {
 			get {
 				if (lblMinLevel.Text == "")
-					return 1;
+					return WGRDnnConstants.SETTING_DEFAULT_MINLEVEL;
 
 				try {
 					return int.Parse(lblMinLevel.Text);
 				} catch {
-					return 1;
+					return WGRDnnConstants.SETTING_DEFAULT_MINLEVEL;
 				}
 
 			}
@@ -104,12 +105,12 @@ namespace MelviVan.WoWGuildRoster.UI.DNN {
 		public int MaxLevel {
 			get {
 				if (lblMaxLevel.Text == "")
-					return 80;
+					return WGRDnnConstants.SETTING_DEFAULT_MAXLEVEL;
 
 				try {
 					return int.Parse(lblMaxLevel.Text);
 				} catch {
-					return 80;
+					return WGRDnnConstants.SETTING_DEFAULT_MAXLEVEL;
 				}
 
 			}

@@ -31,7 +31,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
         protected const string  WGR_CP_VIEW_LOADS = "cp_loads";
         protected const string  WGR_CP_VIEW_SERVICE = "cp_service";
         
-        protected const string  WGR_CP_VIEW_DEFAULT = "cp_rosters";
+        protected const string  WGR_CP_VIEW_DEFAULT = WGR_CP_VIEW_ROSTERS;
 
         #region " Properties "
         protected string WgrCpViewType
@@ -54,7 +54,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                 try
                 {
                     if (Request.QueryString["RosterID"] == null ||
-                        Request.QueryString["RosterID"].ToString() == "")
+                        Request.QueryString["RosterID"] == "")
                     {
                         if (lblRosterID.Text.Trim() != "")
                         {
@@ -67,7 +67,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                     }
                     else
                     {
-                        returnValue = int.Parse(Request.QueryString["RosterID"].ToString());
+                        returnValue = int.Parse(Request.QueryString["RosterID"]);
                     }
                     return returnValue;
                 }
@@ -84,7 +84,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
             {
                 try
                 {
-                    return drpRosterName.SelectedValue.ToString(); 
+                    return drpRosterName.SelectedValue; 
                 }
                 catch
                 {
@@ -130,9 +130,9 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                 drpRegionName.ClearSelection();
                 try
                 {
-                    if (value.ToString().Trim() == "")
+                    if (value.Trim() == "")
                     {
-                        drpRegionName.Items.FindByValue("US").Selected = true;
+                        drpRegionName.Items.FindByValue(WGRConstants.DEFAULT_REGION_NAME).Selected = true;
                     }
                     else
                     {
@@ -141,7 +141,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
                 }
                 catch (Exception)
                 {
-                    drpRegionName.Items.FindByValue("US").Selected = true;
+                    drpRegionName.Items.FindByValue(WGRConstants.DEFAULT_REGION_NAME).Selected = true;
                 }
             }
         }
@@ -286,22 +286,22 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
             else if (this.RosterID == 0)
             {
                 //  Set starting values for a new one!
-                this.txtGuildName.Text = "";
-                this.txtServerName.Text = "";
+                this.txtGuildName.Text = WGRConstants.DEFAULT_GUILD_NAME;
+                this.txtServerName.Text = WGRConstants.DEFAULT_SERVER_NAME;
                 //  Region
                 this.drpRegionName.SelectedItem.Selected = false;
                 this.drpRegionName.Items[0].Selected = true;
-                this.txtGuildRank0.Text = "Guild Leader";
-                this.txtGuildRank1.Text = "Guild Rank 1";
-                this.txtGuildRank2.Text = "Guild Rank 2";
-                this.txtGuildRank3.Text = "Guild Rank 3";
-                this.txtGuildRank4.Text = "Guild Rank 4";
-                this.txtGuildRank5.Text = "Guild Rank 5";
-                this.txtGuildRank6.Text = "Guild Rank 6";
-                this.txtGuildRank7.Text = "Guild Rank 7";
-                this.txtGuildRank8.Text = "Guild Rank 8";
-                this.txtGuildRank9.Text = "Guild Rank 9";
-                this.txtGuildRank10.Text = "Guild Rank 10";
+                this.txtGuildRank0.Text = WGRConstants.DEFAULT_GUILD_RANK_0;
+                this.txtGuildRank1.Text = WGRConstants.DEFAULT_GUILD_RANK_1;
+                this.txtGuildRank2.Text = WGRConstants.DEFAULT_GUILD_RANK_2;
+                this.txtGuildRank3.Text = WGRConstants.DEFAULT_GUILD_RANK_3;
+                this.txtGuildRank4.Text = WGRConstants.DEFAULT_GUILD_RANK_4;
+                this.txtGuildRank5.Text = WGRConstants.DEFAULT_GUILD_RANK_5;
+                this.txtGuildRank6.Text = WGRConstants.DEFAULT_GUILD_RANK_6;
+                this.txtGuildRank7.Text = WGRConstants.DEFAULT_GUILD_RANK_7;
+                this.txtGuildRank8.Text = WGRConstants.DEFAULT_GUILD_RANK_8;
+                this.txtGuildRank9.Text = WGRConstants.DEFAULT_GUILD_RANK_9;
+                this.txtGuildRank10.Text = WGRConstants.DEFAULT_GUILD_RANK_10;
             }
         }
 
@@ -358,15 +358,15 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 
         protected void LoadDataLoadData()
         {
-            List<DataLoad> errors = GuildRosterController.GetDataLoads();
+            List<DataLoad> loads = GuildRosterController.GetDataLoads();
 
-            this.lblLoadInfo_CountValue.Text = errors.Count.ToString();
+            this.lblLoadInfo_CountValue.Text = loads.Count.ToString();
 
-            this.dgLoadList.DataSource = errors;
+            this.dgLoadList.DataSource = loads;
             this.dgLoadList.DataBind();
 
-            this.dgLoadList.Visible = (errors.Count > 0);
-            this.lbClearAllLoads.Visible = (errors.Count > 0);
+            this.dgLoadList.Visible = (loads.Count > 0);
+            this.lbClearAllLoads.Visible = (loads.Count > 0);
         }
         
         protected void ResetPage()
@@ -423,7 +423,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 
         protected void drpRosterName_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            lblRosterID.Text = drpRosterName.SelectedValue.ToString();
+            lblRosterID.Text = drpRosterName.SelectedValue;
             LoadRosterData();
             SetVisibility();
         }

@@ -139,12 +139,12 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
 
         public string ClassIcon(string className)
         {
-            return "images/IconSmall_" + className.ToString().ToLower() + ".png";
+            return "images/IconSmall_" + className.ToLower() + ".png";
         }
 
         public string CharIcon(string race, string gender)
         {
-            return "images/IconSmall_" + race.ToString().ToLower() + "-" + gender.ToString().ToLower() + ".png";
+            return "images/IconSmall_" + race.ToLower() + "-" + gender.ToLower() + ".png";
         }
 
         public string StatIcon(string profName)
@@ -152,7 +152,7 @@ namespace MelviVan.WoWGuildRoster.UI.DNN
             switch (this.LoadType)
             {
                 case RosterLoadType.LoadCharProfession:
-                    return "images/IconSmall_" + profName.ToString().ToLower() + ".png";
+                    return "images/IconSmall_" + profName.ToLower() + ".png";
                 default:
                     return "images/IconSmall_.png";     // empty image
             }

@@ -129,7 +129,7 @@ namespace MelviVan.WoWGuildRoster.Business
         static DnnGuildRosterController()
         {
             // Store Database Access Information for BusinessObject to access.
-            GuildRosterController.SetConnectionString(((DataProvider)DbProvider).ConnectionString);
+            GuildRosterController.SetConnectionString(DbProvider.ConnectionString);
             GuildRosterController.SetDatabaseOwner(DbProvider.DatabaseOwner);
             GuildRosterController.SetObjectQualifier(DbProvider.ObjectQualifier);
             GuildRosterController.SetProviderPath(DbProvider.ProviderPath);
@@ -335,7 +335,7 @@ namespace MelviVan.WoWGuildRoster.Business
             if (GrmList.Count > 0)
             {
                 String rosterIDs = RosterIDsFromRosterModuleList(GrmList);
-                String _Filter = "[roster_id] in (" + rosterIDs.ToString() +
+                String _Filter = "[roster_id] in (" + rosterIDs +
                     ") AND [char_class] = '" + EscapeFilterValue(ClassName) + "'";
                 if (mainsOnly)
                     _Filter += " AND [primary_char] = 1";
@@ -359,7 +359,7 @@ namespace MelviVan.WoWGuildRoster.Business
             if (GrmList.Count > 0)
             {
                 String rosterIDs = RosterIDsFromRosterModuleList(GrmList);
-                String _Filter = "[roster_id] in (" + rosterIDs.ToString() +
+                String _Filter = "[roster_id] in (" + rosterIDs +
                     ") AND [char_class] = '" + EscapeFilterValue(ClassName) + "'";
                 if (mainsOnly)
                     _Filter += " AND [primary_char] = 1";
@@ -385,7 +385,7 @@ namespace MelviVan.WoWGuildRoster.Business
             if (GrmList.Count > 0)
             {
                 String rosterIDs = RosterIDsFromRosterModuleList(GrmList);
-                String _Filter = "[roster_id] in (" + rosterIDs.ToString() +
+                String _Filter = "[roster_id] in (" + rosterIDs +
                     ") AND [char_level] >= " + LevelMin.ToString() +
                     " AND [char_level] <= " + LevelMax.ToString();
                 if (mainsOnly)
@@ -416,7 +416,7 @@ namespace MelviVan.WoWGuildRoster.Business
             if (GrmList.Count > 0)
             {
                 String rosterIDs = RosterIDsFromRosterModuleList(GrmList);
-                String _Filter = "[roster_id] in (" + rosterIDs.ToString() +
+                String _Filter = "[roster_id] in (" + rosterIDs +
                     ") AND [char_level] >= " + LevelMin.ToString() +
                     " AND [char_level] <= " + LevelMax.ToString();
                 if (mainsOnly)
@@ -444,7 +444,7 @@ namespace MelviVan.WoWGuildRoster.Business
             if (GrmList.Count > 0)
             {
                 String rosterIDs = RosterIDsFromRosterModuleList(GrmList);
-                String _Filter = "[roster_id] in (" + rosterIDs.ToString() +
+                String _Filter = "[roster_id] in (" + rosterIDs +
                     ") AND [game_guild_rank] >= " + minGuildRank +
                     " AND [game_guild_rank] <= " + maxGuildRank;
                 if (mainsOnly)
@@ -473,7 +473,7 @@ namespace MelviVan.WoWGuildRoster.Business
             if (GrmList.Count > 0)
             {
                 String rosterIDs = RosterIDsFromRosterModuleList(GrmList);
-                String _Filter = "[roster_id] in (" + rosterIDs.ToString() +
+                String _Filter = "[roster_id] in (" + rosterIDs +
                     ") AND [game_guild_rank] >= " + minGuildRank +
                     " AND [game_guild_rank] <= " + maxGuildRank;
                 if (mainsOnly)
@@ -496,7 +496,7 @@ namespace MelviVan.WoWGuildRoster.Business
             if (GrmList.Count > 0)
             {
                 String rosterIDs = RosterIDsFromRosterModuleList(GrmList);
-                String _Filter = "[roster_id] in (" + rosterIDs.ToString() +
+                String _Filter = "[roster_id] in (" + rosterIDs +
                     ") AND [stat_entry] = '" + EscapeFilterValue(ProfessionName) + "'";
                 if (mainsOnly)
                     _Filter += " AND [primary_char] = 1";
@@ -520,7 +520,7 @@ namespace MelviVan.WoWGuildRoster.Business
             if (GrmList.Count > 0)
             {
                 String rosterIDs = RosterIDsFromRosterModuleList(GrmList);
-                String _Filter = "[roster_id] in (" + rosterIDs.ToString() +
+                String _Filter = "[roster_id] in (" + rosterIDs +
                     ") AND [stat_entry] = '" + EscapeFilterValue(ProfessionName) + "'";
                 if (mainsOnly)
                     _Filter += " AND [primary_char] = 1";

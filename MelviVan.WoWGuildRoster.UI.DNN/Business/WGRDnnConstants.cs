@@ -68,12 +68,8 @@ namespace MelviVan.WoWGuildRoster.Business
         {
             get
             {
-                string returnValue;
-
-                returnValue = IXNELIO_WGR_DNN_VERSION_MAJOR.ToString() + "." +
-                              IXNELIO_WGR_DNN_VERSION_MINOR.ToString();
-
-                return returnValue;
+                return IXNELIO_WGR_DNN_VERSION_MAJOR.ToString() + "." +
+                       IXNELIO_WGR_DNN_VERSION_MINOR.ToString();
             }
         }
 
@@ -81,7 +77,7 @@ namespace MelviVan.WoWGuildRoster.Business
         {
             get
             {
-                return IXNELIO_WGR_DNN_APPNAME.ToString() + " v" + IXNELIO_WGR_DNN_Version;
+                return IXNELIO_WGR_DNN_APPNAME + " v" + IXNELIO_WGR_DNN_Version;
             }
         }
 

@@ -32,7 +32,7 @@ namespace MelviVan.WoWGuildRoster.Data
          CreateProvider();
       }
 
-      protected ProviderConfiguration _providerConfiguration = ProviderConfiguration.GetProviderConfiguration("data");
+      protected ProviderConfiguration _providerConfiguration = ProviderConfiguration.GetProviderConfiguration(providerType);
 
       public WGR_DnnSqlDataProvider()
       {
@@ -900,7 +900,7 @@ namespace MelviVan.WoWGuildRoster.Data
       /// <returns></returns>
       public List<DropDownVal> GetDropDowns_MainChars(int moduleID)
       {
-         List<DropDownVal> arrDnnUsers = new List<DropDownVal>();
+         List<DropDownVal> arrMainChars = new List<DropDownVal>();
 
          try
          {
@@ -923,7 +923,7 @@ namespace MelviVan.WoWGuildRoster.Data
                   DropDownVal s = new DropDownVal();
                   s.Key = SqlDataUtils.RetrieveDbString(dr["char_id"]);
                   s.Value = SqlDataUtils.RetrieveDbString(dr["char_name"]) + " (" + SqlDataUtils.RetrieveDbString(dr["char_class"]) + ", level " + SqlDataUtils.RetrieveDbString(dr["char_lvl"]) + ")";
-                  arrDnnUsers.Add(s);
+                  arrMainChars.Add(s);
                }
             }
          }
@@ -933,7 +933,7 @@ namespace MelviVan.WoWGuildRoster.Data
             err.WriteExceptionToDB();
          }
 
-         return arrDnnUsers;
+         return arrMainChars;
       }
 
       /// <summary>
@@ -942,7 +942,7 @@ namespace MelviVan.WoWGuildRoster.Data
       /// <returns></returns>
       public List<DropDownVal> GetDropDowns_MainChars_Partial(int moduleID, string charName, int count)
       {
-         List<DropDownVal> arrDnnUsers = new List<DropDownVal>();
+         List<DropDownVal> arrMainChars = new List<DropDownVal>();
 
          try
          {
@@ -964,7 +964,7 @@ namespace MelviVan.WoWGuildRoster.Data
                   DropDownVal s = new DropDownVal();
                   s.Key = SqlDataUtils.RetrieveDbString(dr["char_id"]);
                   s.Value = SqlDataUtils.RetrieveDbString(dr["char_name"]);
-                  arrDnnUsers.Add(s);
+                  arrMainChars.Add(s);
                }
             }
          }
@@ -973,7 +973,7 @@ namespace MelviVan.WoWGuildRoster.Data
             WoWGuildRosterException err = new WGRGeneralError(ex);
             err.WriteExceptionToDB();
          }
-         return arrDnnUsers;
+         return arrMainChars;
       } 
       #endregion
       #endregion      
